@@ -1,0 +1,43 @@
+namespace AudienceNetwork
+{
+	public enum AdPosition
+	{
+		CUSTOM = 0,
+		TOP = 1,
+		BOTTOM = 2
+	}
+
+	public enum AdSize
+	{
+		BANNER_HEIGHT_50 = 0,
+		BANNER_HEIGHT_90 = 1,
+		RECTANGLE_HEIGHT_250 = 2
+	}
+
+	public delegate void FBAdViewBridgeCallback();
+	public delegate void FBAdViewBridgeErrorCallback(string error);
+	internal delegate void FBAdViewBridgeErrorExternalCallback(int uniqueId, string error);
+	internal delegate void FBAdViewBridgeExternalCallback(int uniqueId);
+
+	public delegate void FBInterstitialAdBridgeCallback();
+	public delegate void FBInterstitialAdBridgeErrorCallback(string error);
+	internal delegate void FBInterstitialAdBridgeErrorExternalCallback(int uniqueId, string error);
+	internal delegate void FBInterstitialAdBridgeExternalCallback(int uniqueId);
+
+	public delegate void FBNativeAdBridgeCallback();
+	public delegate void FBNativeAdBridgeErrorCallback(string error);
+	internal delegate void FBNativeAdBridgeErrorExternalCallback(int uniqueId, string error);
+	internal delegate void FBNativeAdBridgeExternalCallback(int uniqueId);
+	public delegate void FBNativeAdHandlerValidationCallback(bool success);
+
+	public delegate void FBRewardedVideoAdBridgeCallback();
+	public delegate void FBRewardedVideoAdBridgeErrorCallback(string error);
+	internal delegate void FBRewardedVideoAdBridgeErrorExternalCallback(int uniqueId, string error);
+	internal delegate void FBRewardedVideoAdBridgeExternalCallback(int uniqueId);
+
+	internal interface IAdSettingsBridge
+	{
+		void addTestDevice(string deviceID);
+		void setUrlPrefix(string urlPrefix);
+	}
+}
