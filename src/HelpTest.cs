@@ -146,13 +146,12 @@ public class HelpTest : MonoBehaviour
         // chapNum only toggles between 0 and 1, so the label only ever reads "Chapter 1" or
         // "Chapter 2".
         chapNum = ++chapNum % 2;
-        // chapBtn is private and never assigned in this class, so this line needs it to be set
-        // some other way.
+        // chapBtn is the Button on this object, taken in Awake.
         chapBtn.GetComponentInChildren<Text>().text = "Chapter " + (chapNum + 1);
     }
 
     void Awake()
     {
-
+        chapBtn = GetComponent<Button>();
     }
 }

@@ -402,6 +402,11 @@ public class MenuManager : MonoBehaviour
 
     public void ShowExitInterstitial()
     {
+        if (CrossPromotion.Instance != null)
+        {
+            CrossPromotion.Instance.InitializeExitInterstitial();
+            GameObject.Find("Canvas").GetComponent<MenuManager>().ShowPopUpMenu(crossPromotionInterstitial);
+        }
     }
 
     public void ShowPopUpMessage(string messageTitleText, string messageText)

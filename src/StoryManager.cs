@@ -381,7 +381,7 @@ public class StoryManager : MonoBehaviour
 		{ 
 			// A locked chapter with a wait becomes free to unlock, and the wait in seconds is
 			// stored under a key per chapter name for a later notification.
-			if ((chapter.state) != GlobalEnum.ChapterStatus.Active && chapter.state != GlobalEnum.ChapterStatus.End && chapter.secondsToUnlock > 0) {
+			if ((chapter.state) != GlobalEnum.ChapterStatus.Unlock && chapter.state != GlobalEnum.ChapterStatus.End && chapter.secondsToUnlock > 0) {
                 chapter.state = GlobalEnum.ChapterStatus.FreeToUnlock;
                 string key = "Notify_Time_Chapter_" + chapter.name;
                 PlayerPrefs.SetString(key, chapter.secondsToUnlock.ToString());

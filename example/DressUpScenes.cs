@@ -1,0 +1,9 @@
+/// <summary>
+/// The DressUp and DressUpSwimsuit scenes.
+/// </summary>
+public static class DressUpScenes
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,204 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// MainMenu: the chapter list, the language and options menus, the pop-ups and the objects the
+/// menu scripts look up.
+/// </summary>
+public static class MainMenuScene
+{
+	public static readonly string[] Languages = { "_usa", "_srb", "_ar" };
+
+	public static void Build()
+	{
+		GameObject canvas = new GameObject("Canvas");
+		canvas.Add<AudioSource>();
+		MenuManager menuManager = canvas.Add<MenuManager>();
+		ScenaControler scena = canvas.Add<ScenaControler>();
+		LanguageManager language = canvas.Add<LanguageManager>();
+		language.regularFont = Kit.RegularFont;
+		language.fallBackFont = Kit.FallbackFont;
+		language.koreanFont = new Font("Korean");
+		Kit.At(canvas, "Panel").Add<AudioSource>();
+
+		GameObject aplikacija = new GameObject("Aplikacija");
+		Aplikacija app = aplikacija.Add<Aplikacija>();
+		app.rateUrlGooglePlay = "https://play.google.com/store/apps/details?id=" + ZenvirixCMS.applicationID;
+		app.moreGamesUrlGooglePlay = "https://play.google.com/store/apps/developer?id=Zenvirix";
+		EscapeButton escape = new GameObject("AplikacijaMenu").Add<EscapeButton>();
+		new GameObject("NotificationLogic").Add<NotificationLogic>();
+		Kit.MainCamera();
+
+		GameObject holder = Kit.At(canvas, "MenuHolder");
+
+		// The main menu with the chapter list.
+		Menu mainMenu = Kit.Menu(holder, "MainMenu");
+		Language_MainMenu mainTexts = mainMenu.gameObject.Add<Language_MainMenu>();
+		scena.playButton = Kit.Tap(mainMenu.gameObject, "ButtonPlay", "Play", app.SoundClick).gameObject;
+		scena.playButton.GetComponent<Button>().interactable = false;
+		scena.btnRemoveAds = Kit.Tap(mainMenu.gameObject, "ButtonRemoveAds", LanguageManager.removeAds, app.RemoveAds);
+		scena.btnRestore = Kit.Tap(mainMenu.gameObject, "ButtonRestore", LanguageManager.restore, app.Restore);
+		mainTexts.removeAds = scena.btnRemoveAds.transform.Find("Text").GetComponent<Text>();
+		mainTexts.restore = scena.btnRestore.transform.Find("Text").GetComponent<Text>();
+		Kit.Tap(mainMenu.gameObject, "ButtonMoreGames", "More games", app.MoreGames);
+		Menu options = Kit.Menu(holder, "Options");
+		Kit.Tap(mainMenu.gameObject, "ButtonOptions", "Options", () =>
+		{
+			menuManager.PlayOpenAnimation(options.GetComponent<Animator>());
+			escape.StateToEscape = "options";
+		});
+		Menu offerWall = Kit.PopUp(holder, "PopUpCrossPromotionOfferWall", () => menuManager);
+		Button offerWallButton = Kit.Tap(mainMenu.gameObject, "ButtonOfferWall", null, () =>
+		{
+			CrossPromotion.Instance.InitializeOfferWall(canvas.transform);
+			menuManager.ShowPopUpMenu(offerWall.gameObject);
+		});
+		RawImage offerWallIcon = offerWallButton.gameObject.Add<RawImage>();
+		OfferWallIconChanger iconChanger = offerWallButton.gameObject.Add<OfferWallIconChanger>();
+		iconChanger.listOfIcons = new Texture[] { new Texture2D { name = "BundledIcon1" }, new Texture2D { name = "BundledIcon2" } };
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject item = Kit.At(offerWall.gameObject, "AnimationHolder/Body/ContentHolder/ContentBg/ScrollView/App" + i);
+			OfferWallLink link = item.Add<OfferWallLink>();
+			Kit.Tap(item.transform.parent.gameObject, item.name, null, link.GetApp);
+			Kit.Picture(item, "Frame");
+			Kit.At(item, "Icon").Add<RawImage>();
+			Kit.Label(item, "Name");
+		}
+
+		ChapterSelectionController chapters = BuildChapterSelection(mainMenu.gameObject, holder);
+
+		// The first start's language choice, then the name.
+		Menu startLanguage = Kit.Menu(holder, "StartLanguage");
+		Language_StartLanguage startTexts = startLanguage.gameObject.Add<Language_StartLanguage>();
+		startTexts.chooseLanguage = Kit.Label(startLanguage.gameObject, "TextChooseLanguage");
+		Menu insertName = Kit.Menu(canvas, "InsertName");
+		Language_InsertName insertTexts = insertName.gameObject.Add<Language_InsertName>();
+		insertTexts.insertName = Kit.Label(insertName.gameObject, "TextInsertName");
+		Text typedName = Kit.Label(insertName.gameObject, "InputName/Text");
+
+		// Options: sound, language, name, rate.
+		AplicationOptionController optionController = options.gameObject.Add<AplicationOptionController>();
+		Language_Options optionTexts = options.gameObject.Add<Language_Options>();
+		optionController.sprtSoundOn = Kit.Blank("SoundOn");
+		optionController.sprtSoundOff = Kit.Blank("SoundOff");
+		Button sound = Kit.Tap(options.gameObject, "ButtonSound", null, () =>
+		{
+			optionController.SetSound();
+			optionTexts.OnLanguageChange();
+		});
+		optionController.soundButton = sound.image;
+		optionTexts.sound = Kit.Label(sound.gameObject, "Text");
+		optionTexts.languages = Kit.Label(options.gameObject, "TextLanguages");
+		optionController.curentlanguageImage = Kit.Picture(options.gameObject, "ImageLanguage");
+		optionController.btnLanguageHolder = Kit.At(options.gameObject, "LanguageHolder").transform;
+		optionController.inputName = Kit.Label(options.gameObject, "InputName/Text");
+		Button setName = Kit.Tap(options.gameObject, "ButtonSetName", null, () => optionController.SetName(optionController.inputName));
+		optionTexts.setName = Kit.Label(setName.gameObject, "Text");
+		Button rate = Kit.Tap(options.gameObject, "ButtonRate", null, app.Rate);
+		optionTexts.rate = Kit.Label(rate.gameObject, "Text");
+		escape.btnOptionsExit = Kit.Tap(options.gameObject, "ButtonExit", "X", () =>
+		{
+			menuManager.PlayStopAnimation(options.GetComponent<Animator>());
+			escape.StateToEscape = "exit";
+		});
+		foreach (string code in Languages)
+		{
+			Button b = Kit.Tap(optionController.btnLanguageHolder.gameObject, code, null);
+			b.image.sprite = Kit.Blank("Flag" + code);
+			b.onClick.AddListener(() => optionController.SetLanguage(b.gameObject));
+			Button first = Kit.Tap(startLanguage.gameObject, "Languages/" + code, null);
+			first.image.sprite = b.image.sprite;
+			first.onClick.AddListener(() =>
+			{
+				optionController.SetLanguage(b.gameObject);
+				menuManager.PlayStopAnimation(startLanguage.GetComponent<Animator>());
+				scena.ShowInsertName();
+				escape.StateToEscape = "name";
+			});
+		}
+		escape.btnSetNameExit = Kit.Tap(insertName.gameObject, "ButtonOK", "OK", () =>
+		{
+			optionController.SetName(typedName);
+			menuManager.PlayStopAnimation(insertName.GetComponent<Animator>());
+			escape.StateToEscape = "exit";
+		});
+
+		// Pop-ups.
+		Menu message = Kit.PopUp(holder, "PopUpMessage", () => menuManager);
+		Kit.Label(message.gameObject, "AnimationHolder/Body/ContentHolder/TextBG/TextMessage");
+		chapters.messagePopup = message.gameObject;
+		Menu interstitial = Kit.PopUp(holder, "PopUpInterstitial", () => menuManager);
+		GameObject picture = Kit.At(interstitial.gameObject, "AnimationHolder/Body/ContentHolder/InterstitialPicture");
+		picture.Add<RawImage>();
+		Kit.Tap(picture.transform.parent.gameObject, picture.name, null, picture.Add<InterstitialLink>().GetApp);
+		menuManager.crossPromotionInterstitial = interstitial.gameObject;
+		GameObject bundled = Kit.At(canvas, "PopUps/PopUpInterstitial/AnimationHolder/Body/ContentHolder/InterstitialPicture");
+		InterstitialLink bundledLink = bundled.Add<InterstitialLink>();
+		bundledLink.startInterstitial = new Texture2D { name = "BundledStartInterstitial" };
+		bundledLink.exitInterstitial = new Texture2D { name = "BundledExitInterstitial" };
+		bundledLink.startInterstitialLink = "https://play.google.com/store/apps/details?id=com.Zenvirix.StartPromotion";
+		bundledLink.exitInterstitialLink = "https://play.google.com/store/apps/details?id=com.Zenvirix.ExitPromotion";
+		Kit.At(canvas, "PopUps/PopUpInterstitial").Inactive();
+		Menu popUpsMessage = Kit.PopUp(canvas, "PopUps/PopUpMessage", () => menuManager);
+		Kit.Label(popUpsMessage.gameObject, "AnimationHolder/Body/HeaderHolder/TextHeader");
+		Kit.Label(popUpsMessage.gameObject, "AnimationHolder/Body/ContentHolder/TextBG/TextMessage");
+		GameObject unlock = Kit.At(holder, "PopUpUnlock");
+		unlock.Add<Animator>();
+		Kit.Picture(unlock, "Chapter_Img");
+		Kit.Label(unlock, "Chapter/Text");
+		chapters.unlockPopup = unlock;
+		chapters.unlockParticleEmmiters = new[] { Kit.At(unlock, "Particles").Inactive() };
+
+		Kit.At(canvas, "Chapters/ChapterScroll/Scroll").Add<ScrollManager>();
+		Kit.At(canvas, "TransitionCover").Add<Animator>();
+
+		language.arrAllMeniWithLanguage = new[] { mainMenu.gameObject, startLanguage.gameObject, options.gameObject, insertName.gameObject };
+		menuManager.CurrentMenu = mainMenu;
+		menuManager.disabledObjects = new[] { options.gameObject, insertName.gameObject, message.gameObject, interstitial.gameObject, offerWall.gameObject, popUpsMessage.gameObject };
+		menuManager.nativeAdHolders = new[] { chapters.nativeAdHolder };
+	}
+
+	static ChapterSelectionController BuildChapterSelection(GameObject mainMenu, GameObject holder)
+	{
+		GameObject selection = Kit.At(mainMenu, "ChapterSelection");
+		selection.Add<ScrollRect>();
+		ChapterSelectionController chapters = selection.Add<ChapterSelectionController>();
+		chapters.refreshrate = 1;
+		chapters.chapterScrollHolder = Kit.At(selection, "Holder");
+		chapters.chapterScrollHolder.Add<ScrollRectSnapController1>();
+
+		GameObject ad = Kit.At(selection, "NativeAdScroll");
+		ad.Add<SpriteRenderer>();
+		FacebookNativeAdScroll adScroll = ad.Add<FacebookNativeAdScroll>();
+		adScroll.placementID = "chapter_scroll_native";
+		adScroll.title = Kit.Label(ad, "Ad/Title");
+		adScroll.callToAction = Kit.Label(ad, "Ad/ButtonCallToAction/Text");
+		adScroll.callToActionButton = Kit.Tap(ad, "Ad/ButtonCallToAction", null);
+		adScroll.iconImage = Kit.Picture(ad, "Ad/Icon");
+		adScroll.adChoices = Kit.At(ad, "Ad/AdChoices").Add<AudienceNetwork.AdChoices>();
+		Kit.At(ad, "Ad").Inactive();
+		Kit.Picture(ad, "Placeholder", Kit.Blank("AdPlaceholder"));
+		chapters.nativeAdHolder = ad;
+
+		// The chapter button each chapter gets a copy of.
+		GameObject button = new GameObject("ChapterButton").Inactive();
+		button.Add<Image>();
+		button.Add<Button>();
+		Kit.Picture(button, "Chapter_Img");
+		Kit.Label(button, "Chapter/Text");
+		Kit.Picture(button, "ImgLock", Kit.Blank("Lock"));
+		Kit.At(button, "Slider").Add<Slider>();
+		Kit.Label(button, "Slider/TextTime");
+		Button video = Kit.Tap(button, "ButtonWatchVideo", null);
+		Kit.Label(video.gameObject, "TextRewardTime");
+		Kit.Label(button, "ChapterCompleted/Text", "Completed").transform.parent.gameObject.Inactive();
+		chapters.chapterButtonPrefab = button;
+
+		var icons = new List<Sprite>();
+		for (int i = 1; i <= 10; i++) icons.Add(Kit.Blank("ChapterIcon" + i));
+		chapters.chapterIcons = icons.ToArray();
+		return chapters;
+	}
+}
