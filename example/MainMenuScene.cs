@@ -9,6 +9,10 @@ using UnityEngine.UI;
 public static class MainMenuScene
 {
 	public static readonly string[] Languages = { "_usa", "_srb", "_ar" };
+	/// <summary>
+	/// The store's address in the links (a placeholder: this example opens no real store).
+	/// </summary>
+	public const string Store = "https://store.example/apps/";
 
 	public static void Build()
 	{
@@ -24,8 +28,8 @@ public static class MainMenuScene
 
 		GameObject aplikacija = new GameObject("Aplikacija");
 		Aplikacija app = aplikacija.Add<Aplikacija>();
-		app.rateUrlGooglePlay = "https://play.google.com/store/apps/details?id=" + ZenvirixCMS.applicationID;
-		app.moreGamesUrlGooglePlay = "https://play.google.com/store/apps/developer?id=Zenvirix";
+		app.rateUrlGooglePlay = Store + "details?id=" + ZenvirixCMS.applicationID;
+		app.moreGamesUrlGooglePlay = Store + "developer?id=Studio";
 		EscapeButton escape = new GameObject("AplikacijaMenu").Add<EscapeButton>();
 		new GameObject("NotificationLogic").Add<NotificationLogic>();
 		Kit.MainCamera();
@@ -35,19 +39,22 @@ public static class MainMenuScene
 		// The main menu with the chapter list.
 		Menu mainMenu = Kit.Menu(holder, "MainMenu");
 		Language_MainMenu mainTexts = mainMenu.gameObject.Add<Language_MainMenu>();
-		scena.playButton = Kit.Tap(mainMenu.gameObject, "ButtonPlay", "Play", app.SoundClick).gameObject;
-		scena.playButton.GetComponent<Button>().interactable = false;
+		// The buttons the language files have no text for show pictures.
+		Button play = Kit.Tap(mainMenu.gameObject, "ButtonPlay", null, app.SoundClick);
+		play.image.sprite = Kit.Blank("IconPlay");
+		play.interactable = false;
+		scena.playButton = play.gameObject;
 		scena.btnRemoveAds = Kit.Tap(mainMenu.gameObject, "ButtonRemoveAds", LanguageManager.removeAds, app.RemoveAds);
 		scena.btnRestore = Kit.Tap(mainMenu.gameObject, "ButtonRestore", LanguageManager.restore, app.Restore);
 		mainTexts.removeAds = scena.btnRemoveAds.transform.Find("Text").GetComponent<Text>();
 		mainTexts.restore = scena.btnRestore.transform.Find("Text").GetComponent<Text>();
-		Kit.Tap(mainMenu.gameObject, "ButtonMoreGames", "More games", app.MoreGames);
+		Kit.Tap(mainMenu.gameObject, "ButtonMoreGames", null, app.MoreGames).image.sprite = Kit.Blank("IconMoreGames");
 		Menu options = Kit.Menu(holder, "Options");
-		Kit.Tap(mainMenu.gameObject, "ButtonOptions", "Options", () =>
+		Kit.Tap(mainMenu.gameObject, "ButtonOptions", null, () =>
 		{
 			menuManager.PlayOpenAnimation(options.GetComponent<Animator>());
 			escape.StateToEscape = "options";
-		});
+		}).image.sprite = Kit.Blank("IconOptions");
 		Menu offerWall = Kit.PopUp(holder, "PopUpCrossPromotionOfferWall", () => menuManager);
 		Button offerWallButton = Kit.Tap(mainMenu.gameObject, "ButtonOfferWall", null, () =>
 		{
@@ -61,6 +68,7 @@ public static class MainMenuScene
 		{
 			GameObject item = Kit.At(offerWall.gameObject, "AnimationHolder/Body/ContentHolder/ContentBg/ScrollView/App" + i);
 			OfferWallLink link = item.Add<OfferWallLink>();
+			link.appLink = string.Empty;
 			Kit.Tap(item.transform.parent.gameObject, item.name, null, link.GetApp);
 			Kit.Picture(item, "Frame");
 			Kit.At(item, "Icon").Add<RawImage>();
@@ -131,15 +139,18 @@ public static class MainMenuScene
 		chapters.messagePopup = message.gameObject;
 		Menu interstitial = Kit.PopUp(holder, "PopUpInterstitial", () => menuManager);
 		GameObject picture = Kit.At(interstitial.gameObject, "AnimationHolder/Body/ContentHolder/InterstitialPicture");
-		picture.Add<RawImage>();
-		Kit.Tap(picture.transform.parent.gameObject, picture.name, null, picture.Add<InterstitialLink>().GetApp);
+		InterstitialLink interstitialLink = picture.Add<InterstitialLink>();
+		Kit.Tap(picture.transform.parent.gameObject, picture.name, null, interstitialLink.GetApp);
 		menuManager.crossPromotionInterstitial = interstitial.gameObject;
 		GameObject bundled = Kit.At(canvas, "PopUps/PopUpInterstitial/AnimationHolder/Body/ContentHolder/InterstitialPicture");
 		InterstitialLink bundledLink = bundled.Add<InterstitialLink>();
 		bundledLink.startInterstitial = new Texture2D { name = "BundledStartInterstitial" };
 		bundledLink.exitInterstitial = new Texture2D { name = "BundledExitInterstitial" };
-		bundledLink.startInterstitialLink = "https://play.google.com/store/apps/details?id=com.Zenvirix.StartPromotion";
-		bundledLink.exitInterstitialLink = "https://play.google.com/store/apps/details?id=com.Zenvirix.ExitPromotion";
+		bundledLink.startInterstitialLink = Store + "details?id=com.example.StartPromotion";
+		bundledLink.exitInterstitialLink = Store + "details?id=com.example.ExitPromotion";
+		// The pop-up's own picture and link, shown while the promotion server gave none.
+		picture.Add<RawImage>().texture = new Texture2D { name = "BundledInterstitial" };
+		interstitialLink.appLink = app.moreGamesUrlGooglePlay;
 		Kit.At(canvas, "PopUps/PopUpInterstitial").Inactive();
 		Menu popUpsMessage = Kit.PopUp(canvas, "PopUps/PopUpMessage", () => menuManager);
 		Kit.Label(popUpsMessage.gameObject, "AnimationHolder/Body/HeaderHolder/TextHeader");
@@ -179,7 +190,8 @@ public static class MainMenuScene
 		adScroll.iconImage = Kit.Picture(ad, "Ad/Icon");
 		adScroll.adChoices = Kit.At(ad, "Ad/AdChoices").Add<AudienceNetwork.AdChoices>();
 		Kit.At(ad, "Ad").Inactive();
-		Kit.Picture(ad, "Placeholder", Kit.Blank("AdPlaceholder"));
+		// What stands in the ad's place while it has none: an empty card.
+		Kit.At(ad, "Placeholder");
 		chapters.nativeAdHolder = ad;
 
 		// The chapter button each chapter gets a copy of.
@@ -191,8 +203,8 @@ public static class MainMenuScene
 		Kit.Picture(button, "ImgLock", Kit.Blank("Lock"));
 		Kit.At(button, "Slider").Add<Slider>();
 		Kit.Label(button, "Slider/TextTime");
-		Button video = Kit.Tap(button, "ButtonWatchVideo", null);
-		Kit.Label(video.gameObject, "TextRewardTime");
+		// Only a picture on the chapter's button: a tap on it is a tap on the chapter.
+		Kit.Label(Kit.Picture(button, "ButtonWatchVideo", Kit.Blank("WatchVideo")).gameObject, "TextRewardTime");
 		Kit.Label(button, "ChapterCompleted/Text", "Completed").transform.parent.gameObject.Inactive();
 		chapters.chapterButtonPrefab = button;
 

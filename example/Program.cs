@@ -25,7 +25,7 @@ public static class Program
 			{
 				case "click":
 					GameObject target = Resolve(arg);
-					if (target == null || !engine.Click(Path(target))) Console.WriteLine("> can't tap " + arg);
+					if (!engine.Click(target)) Console.WriteLine("> can't tap " + arg);
 					engine.RunFrames(1);
 					break;
 				case "type":

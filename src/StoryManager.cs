@@ -467,6 +467,7 @@ public class StoryManager : MonoBehaviour
 					// the tint parsing.
 					listAnswers[i].tex = "Color";// ne menjaj 
 				}
+				listBtnAnswers[i].transform.FindChild("Text").GetComponent<Text>().color = colorTemp;
 			}
 			else
 			{

@@ -180,7 +180,10 @@ public class ZenvirixAndroidInApps : MonoBehaviour {
 			{			
 				for(int i=0;i<menu13.nativeAdHolders.Length;i++)
 				{
-					menu13.nativeAdHolders[i].GetComponent<FacebookNativeAd>().RemoveAdCompletly();      
+					if(menu13.nativeAdHolders[i].GetComponent<FacebookNativeAd>()!=null)
+						menu13.nativeAdHolders[i].GetComponent<FacebookNativeAd>().RemoveAdCompletly();      
+					else if(menu13.nativeAdHolders[i].GetComponent<FacebookNativeAdScroll>()!=null)
+						menu13.nativeAdHolders[i].GetComponent<FacebookNativeAdScroll>().RemoveAdCompletly();
 				}			
 			}
 			menu13.gameObject.GetComponent<ScenaControler>().btnRemoveAds.gameObject.GetComponent<UnityEngine.UI.Image>().color=Color.gray;

@@ -55,7 +55,7 @@ public static class Play
 	public static void Click(this Engine engine, string path)
 	{
 		GameObject go = Find(path);
-		Assert.True(go != null && engine.Click(Program.Path(go)), "can't tap " + path);
+		Assert.True(engine.Click(go), "can't tap " + path);
 		engine.RunFrames(1);
 	}
 

@@ -147,9 +147,8 @@ namespace UnityEngine
 		/// <summary>
 		/// A tap on a button: it acts only when it can be used, as the event system allows.
 		/// </summary>
-		public bool Click(string path)
+		public bool Click(GameObject go)
 		{
-			GameObject go = GameObject.Find(path);
 			UI.Button button = go ? go.GetComponent<UI.Button>() : null;
 			if (button == null || !button.IsInteractable()) return false;
 			button.onClick.Invoke();
@@ -256,6 +255,11 @@ namespace UnityEngine
 			if (obj.destroyed) return;
 			if (obj is GameObject go)
 			{
+				// OnDisable reaches the whole tree while it is still whole, before any of it goes.
+				foreach (GameObject g in Walk(new[] { go }).Where(g => g.activeInHierarchy).ToList())
+				{
+					foreach (Behaviour b in g.components.OfType<Behaviour>().ToList()) Deactivate(b);
+				}
 				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 				foreach (Component c in go.components.ToList()) DestroyComponent(c);
 				go.destroyed = true;

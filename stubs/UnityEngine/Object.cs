@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal bool destroyed;
 		internal bool destroyPending;
 
-		public string name { get; set; }
+		public virtual string name { get; set; }
 
 		public static implicit operator bool(Object obj)
 		{
@@ -97,7 +97,7 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			return Engine.current.ActiveObjects().SelectMany(go => go.components)
-				.Where(c => type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled))
+				.Where(c => type.IsInstanceOfType(c) && !c.destroyed)
 				.Cast<Object>().ToArray();
 		}
 	}
@@ -260,7 +260,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public new string name { get { return go.name; } set { go.name = value; } }
+		public override string name { get { return go.name; } set { go.name = value; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
