@@ -196,19 +196,37 @@ namespace UnityEngine
 
 		internal void RefreshActive(GameObject go)
 		{
+			RefreshActive(new[] { go });
+		}
+
+		/// <summary>
+		/// Sends the activation messages to what became active or inactive under the roots. The
+		/// built-in components come first, so that the scripts' Awake finds them ready (an
+		/// Animator takes its parameters).
+		/// </summary>
+		void RefreshActive(IEnumerable<GameObject> from)
+		{
 			if (building > 0) return;
-			foreach (GameObject g in Walk(new[] { go }).ToList())
+			var changed = new List<GameObject>();
+			foreach (GameObject g in Walk(from).ToList())
 			{
 				bool active = g.activeInHierarchy;
 				if (active == g.activeState) continue;
 				g.activeState = active;
-				foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
-				{
-					if (active) Activate(b);
-					else Deactivate(b);
-				}
-				if (!active) StopCoroutinesOf(g);
+				changed.Add(g);
 			}
+			foreach (bool scripts in new[] { false, true })
+			{
+				foreach (GameObject g in changed)
+				{
+					foreach (Behaviour b in g.components.OfType<Behaviour>().Where(b => (b is MonoBehaviour) == scripts).ToList())
+					{
+						if (g.activeState) Activate(b);
+						else Deactivate(b);
+					}
+				}
+			}
+			foreach (GameObject g in changed.Where(g => !g.activeState)) StopCoroutinesOf(g);
 		}
 
 		internal void RefreshEnabled(Behaviour b)
@@ -302,10 +320,7 @@ namespace UnityEngine
 			building++;
 			scenes[index].Value();
 			building--;
-			foreach (GameObject go in all.Skip(before).ToList())
-			{
-				if (go.transform.parentValue == null) RefreshActive(go);
-			}
+			RefreshActive(all.Skip(before).Where(go => go.transform.parentValue == null).ToList());
 			if (!first) Broadcast("OnLevelWasLoaded", index);
 			SceneManager.RaiseSceneLoaded(new Scene { name = name, buildIndex = index });
 		}
