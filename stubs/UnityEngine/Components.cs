@@ -91,10 +91,6 @@ namespace UnityEngine
 			if (triggerStates.TryGetValue(name, out string s)) Enter(s);
 		}
 
-		public void ResetTrigger(string name)
-		{
-		}
-
 		public void Play(string stateName)
 		{
 			Enter(stateName);

@@ -75,7 +75,6 @@ namespace UnityEngine
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Color c && c == this; }
@@ -88,18 +87,13 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 	}
 
 	public static class Time
 	{
 		public static float deltaTime { get { return Engine.current.step; } }
-		public static float time { get { return (float)Engine.current.time; } }
-		public static int frameCount { get { return Engine.current.frame; } }
 	}
 
 	public interface ILogger
@@ -201,7 +195,6 @@ namespace UnityEngine
 		}
 
 		public static string loadedLevelName { get { return Engine.current.sceneName; } }
-		public static int loadedLevel { get { return Engine.current.sceneIndex; } }
 
 		public static void LoadLevel(string name)
 		{
@@ -262,17 +255,11 @@ namespace UnityEngine
 		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 		public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); }
-		public static void SetFloat(string key, float value) { Values[key] = JsonSerializer.SerializeToElement(value); }
 		public static void SetString(string key, string value) { Values[key] = JsonSerializer.SerializeToElement(value); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0)
-		{
-			return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "")

@@ -100,7 +100,6 @@ namespace UnityEngine
 		}
 
 		public string SceneName { get { return sceneName; } }
-		public float Time { get { return (float)time; } }
 
 		public void Log(string message)
 		{
@@ -264,7 +263,6 @@ namespace UnityEngine
 		#region destroy
 		internal void DestroyLater(Object obj)
 		{
-			obj.destroyPending = true;
 			destroyQueue.Add(obj);
 		}
 

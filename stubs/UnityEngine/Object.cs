@@ -12,7 +12,6 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		internal bool destroyPending;
 
 		public virtual string name { get; set; }
 
@@ -66,11 +65,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (obj) Engine.current.DestroyLater(obj);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
-			Destroy(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -149,11 +143,6 @@ namespace UnityEngine
 			Engine.current.RefreshActive(this);
 		}
 
-		public bool CompareTag(string t)
-		{
-			return tag == t;
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -187,11 +176,6 @@ namespace UnityEngine
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			}
 			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		}
 
 		public T GetComponentInChildren<T>()
@@ -264,11 +248,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return go.CompareTag(t); }
 
 		/// <summary>
 		/// Called on the copy's components after Instantiate, to copy state kept in collections.
@@ -361,15 +343,6 @@ namespace UnityEngine
 			if (routine != null) routine.stopped = true;
 		}
 
-		public void StopAllCoroutines()
-		{
-			Engine.current.StopCoroutines(this, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 
 	public class Transform : Component, IEnumerable
@@ -380,7 +353,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Vector3 localEulerAngles { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
 
 		public Vector3 position
 		{
@@ -436,11 +408,6 @@ namespace UnityEngine
 			if (parentValue != null) SetSiblingIndex(parentValue.children.Count);
 		}
 
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
 		/// <summary>
 		/// A path of child names from this transform down, inactive children included.
 		/// </summary>
@@ -460,15 +427,6 @@ namespace UnityEngine
 			return Find(path);
 		}
 
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentValue)
-			{
-				if (t == other) return true;
-			}
-			return false;
-		}
-
 		public void Rotate(Vector3 eulers)
 		{
 			localEulerAngles += eulers;
@@ -483,10 +441,8 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get; set; }
-		public Vector2 sizeDelta { get; set; }
 		public Vector2 offsetMin { get; set; }
 		public Vector2 offsetMax { get; set; }
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
