@@ -218,15 +218,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			SendMessage(methodName, null, true);
+			SendMessage(methodName, null);
 		}
 
 		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, true);
-		}
-
-		internal void SendMessage(string methodName, object value, bool withValue)
 		{
 			bool received = false;
 			foreach (Component c in components.ToArray())
