@@ -629,7 +629,7 @@ public static class GlobalVariables
 	public static void SetMyLanguge(string language)
 	{
 		
-		string jezici = "_usa_eng_srb_ru_fr_de_es_pt_tr_br_jp";
+		string jezici = "_usa_eng_srb_ru_fr_de_es_pt_tr_br_jp_ar";
 		
 		if ( jezici.Contains(language) )
 		{

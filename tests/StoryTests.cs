@@ -143,6 +143,20 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void ArabicChosenAtTheFirstStartTellsTheStoryInArabicAndStaysSaved()
+	{
+		Engine e = Play.FirstStart();
+		e.RunSeconds(0.5f);
+		Play.Click(e, "Canvas/MenuHolder/StartLanguage/Languages/_ar");
+		e.RunSeconds(0.5f);
+		Play.Click(e, "Canvas/InsertName/ButtonOK");
+		Assert.Equal(ArabicSupport.ArabicFixer.Fix("يبدأ اليوم الأول في الكلية.", false, false), Enter(e, 0).Trim());
+
+		Play.Restart();
+		Assert.Equal(("_ar", "_ar"), (GlobalVariables.strMyLanguage, PlayerPrefs.GetString("choosenLanguage")));
+	}
+
+	[Fact]
 	public void EveryStoryActionOfChapterOneDoesWhatItsCodeDoes()
 	{
 		Engine e = Play.FirstStart();
