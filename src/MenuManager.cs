@@ -405,7 +405,7 @@ public class MenuManager : MonoBehaviour
         if (CrossPromotion.Instance != null)
         {
             CrossPromotion.Instance.InitializeExitInterstitial();
-            GameObject.Find("Canvas").GetComponent<MenuManager>().ShowPopUpMenu(crossPromotionInterstitial);
+            ShowPopUpMenu(crossPromotionInterstitial);
         }
     }
 

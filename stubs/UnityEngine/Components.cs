@@ -228,7 +228,6 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				error = e.Message;
-				bytes = new byte[0];
 			}
 		}
 

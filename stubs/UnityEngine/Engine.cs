@@ -383,7 +383,6 @@ namespace UnityEngine
 		{
 			switch (co.waitFor)
 			{
-				case null: return !endOfFrame && frame > co.waitFrame;
 				case WaitForSeconds w: return !endOfFrame && time >= w.until - 1e-6;
 				case WaitForEndOfFrame _: return endOfFrame;
 				case Coroutine inner: return inner.done || inner.stopped;

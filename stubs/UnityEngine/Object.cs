@@ -108,12 +108,8 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] componentTypes)
+		public GameObject(string name, params Type[] componentTypes) : this(name, new RectTransform())
 		{
-			this.name = name;
-			transformValue = new RectTransform();
-			Attach(transformValue);
-			Engine.current.Register(this);
 			foreach (Type t in componentTypes) AddComponent(t);
 		}
 
@@ -324,8 +320,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			object[] args = m.GetParameters().Length == 1 ? new[] { value } : new object[0];
-			return Engine.current.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
+			return Engine.current.StartCoroutine(this, (IEnumerator)m.Invoke(this, Messages.Args(m, value)), methodName);
 		}
 
 		public void StopCoroutine(string methodName)
@@ -499,14 +494,21 @@ namespace UnityEngine
 			return found;
 		}
 
+		/// <summary>
+		/// The value as the method's one argument, or none for a method without one.
+		/// </summary>
+		public static object[] Args(MethodInfo m, object value)
+		{
+			return m.GetParameters().Length == 1 ? new[] { value } : new object[0];
+		}
+
 		public static bool Call(Component target, string name, object value = null)
 		{
 			MethodInfo m = Find(target.GetType(), name);
 			if (m == null) return false;
-			object[] args = m.GetParameters().Length == 1 ? new[] { value } : new object[0];
 			try
 			{
-				object result = m.Invoke(target, args);
+				object result = m.Invoke(target, Args(m, value));
 				if (result is IEnumerator routine && target is MonoBehaviour mb) Engine.current.StartCoroutine(mb, routine, name);
 			}
 			catch (TargetInvocationException e)
@@ -581,7 +583,6 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in AllFields(c.GetType()))
 			{
-				if (f.Name == "<go>k__BackingField" || f.Name == "go") continue;
 				object v = f.GetValue(c);
 				if (v is Object o && map.TryGetValue(o, out Object inside)) f.SetValue(c, inside);
 				else if (v is Object[] arr && arr.Any(x => x != null && map.ContainsKey(x)))
