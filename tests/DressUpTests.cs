@@ -12,20 +12,6 @@ public class DressUpTests
 	const string Items = "Canvas/Items/", Model = "Canvas/Model/", Me = "Canvas/Panel/Talk/Actor_Me/";
 	const string Dialog = "Canvas/PopUps/PopUpDialog/AnimationHolder/Body/";
 
-	static void Tap(Engine e, string path)
-	{
-		Play.Click(e, path);
-	}
-
-	/// <summary>
-	/// The object at a path from its root, inactive objects too.
-	/// </summary>
-	static T Get<T>(string path) where T : Component
-	{
-		string[] parts = path.Split('/', 2);
-		return GameObject.Find(parts[0]).transform.Find(parts[1]).GetComponent<T>();
-	}
-
 	/// <summary>
 	/// The sprites the outfit's parts show (null for a hidden part): shirt, blouse, skirt, pants,
 	/// dress, left and right shoe, of the dress-up model or (with Me + "Clothes/") of Actor_Me.
@@ -34,7 +20,7 @@ public class DressUpTests
 	{
 		return new[] { "Shirt", "Blouse", "Skirt", "Pants", "Dress", "ShoeLeft", "ShoeRight" }.Select(p =>
 		{
-			Image image = Get<Image>(at + p);
+			Image image = Play.Get<Image>(at + p);
 			return image.enabled && image.sprite != null ? image.sprite.name : null;
 		}).ToArray();
 	}
@@ -52,9 +38,9 @@ public class DressUpTests
 
 	static void Done(Engine e, string answer)
 	{
-		Tap(e, "Canvas/ButtonDone");
+		Play.Click(e, "Canvas/ButtonDone");
 		e.RunSeconds(0.5f);
-		Tap(e, Dialog + "ButtonsHolder/Button" + answer);
+		Play.Click(e, Dialog + "ButtonsHolder/Button" + answer);
 	}
 
 	/// <summary>
@@ -62,7 +48,7 @@ public class DressUpTests
 	/// </summary>
 	static string Chapter1(Engine e)
 	{
-		Tap(e, "Canvas/MenuHolder/MainMenu/ChapterSelection/Holder/#0");
+		Play.Click(e, "Canvas/MenuHolder/MainMenu/ChapterSelection/Holder/#0");
 		Assert.True(Scenes.RunUntil(e, "scene_0", 5));
 		return Line(e);
 	}
@@ -88,20 +74,16 @@ public class DressUpTests
 	static string Line(Engine e)
 	{
 		e.RunSeconds(1);
-		if (Play.Find("Canvas/Panel/Talk/ButtonEOL") != null) Tap(e, "Canvas/Panel/Talk/ButtonEOL");
+		if (Play.Find("Canvas/Panel/Talk/ButtonEOL") != null) Play.Click(e, "Canvas/Panel/Talk/ButtonEOL");
 		return Object.FindObjectOfType<TextBox>().transform.Find("Text").GetComponent<Text>().text.Replace(" \n", " ").Replace("\n", " ");
 	}
 
 	static string Next(Engine e)
 	{
-		Tap(e, "Canvas/Panel/Talk/ButtonNext");
+		Play.Click(e, "Canvas/Panel/Talk/ButtonNext");
 		return Line(e);
 	}
 
-	static void NoErrors(Engine e)
-	{
-		Assert.True(e.Errors().Length == 0, string.Join("\n", e.Errors()));
-	}
 
 	[Fact]
 	public void TheTapAfterADressUpLineClosesTheCoverAndLoadsTheDressUpSceneTwoSecondsLater()
@@ -110,21 +92,21 @@ public class DressUpTests
 		Assert.Equal("The first day of college begins.", Chapter1(e));
 		Next(e);
 		Assert.Equal("First I have to pick my clothes.", Next(e));
-		Tap(e, "Canvas/Panel/Talk/ButtonNext");
-		Assert.Equal("Closed", Get<Animator>("Canvas/TransitionCover").CurrentState);
+		Play.Click(e, "Canvas/Panel/Talk/ButtonNext");
+		Assert.Equal("Closed", Play.Get<Animator>("Canvas/TransitionCover").CurrentState);
 		e.RunSeconds(1.9f);
 		Assert.Equal("scene_0", e.SceneName);
 		e.RunSeconds(0.2f);
 		Assert.Equal("DressUp", e.SceneName);
 		e.RunFrames(2);
-		Assert.Equal("Open", Get<Animator>("Canvas/TransitionCover").CurrentState);
-		NoErrors(e);
+		Assert.Equal("Open", Play.Get<Animator>("Canvas/TransitionCover").CurrentState);
+		Play.NoErrors(e);
 
 		Assert.Equal("A pool party? I need a swimsuit!", StartAt(out e, 1, 1, 0));
-		Tap(e, "Canvas/Panel/Talk/ButtonNext");
+		Play.Click(e, "Canvas/Panel/Talk/ButtonNext");
 		e.RunSeconds(2.1f);
 		Assert.Equal("DressUpSwimsuit", e.SceneName);
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -132,41 +114,41 @@ public class DressUpTests
 	{
 		Engine e = Play.FirstStart();
 		e.RunSeconds(1);
-		Tap(e, "Canvas/MenuHolder/StartLanguage/Languages/_srb");
+		Play.Click(e, "Canvas/MenuHolder/StartLanguage/Languages/_srb");
 		Open(e, "DressUp", "Shirts#Shirts_1|_#_|Skirts#Skirts_0|_#_|_#_|Shoes#Shoes_2");
 
 		Assert.Equal(new[] { "Shirts_1", null, "Skirts_0", null, null, "Shoes_2", "Shoes_3" }, Outfit());
-		Assert.Equal(0, Get<ParticleSystem>(Model + "ChangeClothesParticle").playCount);
-		Tap(e, "Canvas/ButtonDone");
+		Assert.Equal(0, Play.Get<ParticleSystem>(Model + "ChangeClothesParticle").playCount);
+		Play.Click(e, "Canvas/ButtonDone");
 		e.RunSeconds(0.5f);
 		Assert.Contains(Dialog + "HeaderHolder/TextHeader: \"Наставити?\"", Play.Show("Canvas"));
 		Assert.Contains(Dialog + "ButtonsHolder/ButtonYes/Text: \"Да\"", Play.Show("Canvas"));
-		Assert.Equal("Нема доступног видеа!", Get<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage").text);
+		Assert.Equal("Нема доступног видеа!", Play.Get<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage").text);
 
 		// The swimsuit scene keeps the saved clothes off.
 		Open(e, "DressUpSwimsuit");
 		Assert.All(Outfit(), Assert.Null);
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
 	public void EachItemDressesTheModelAndIsRecordedClearingWhatItExcludes()
 	{
 		Engine e = Open(Play.FirstStart(), "DressUp");
-		Tap(e, Items + "Shirts/Shirts_2");
-		Tap(e, Items + "Skirts/Skirts_1");
-		Tap(e, Items + "Shoes/Shoes_2");
+		Play.Click(e, Items + "Shirts/Shirts_2");
+		Play.Click(e, Items + "Skirts/Skirts_1");
+		Play.Click(e, Items + "Shoes/Shoes_2");
 		Assert.Equal(new[] { "Shirts_2", null, "Skirts_1", null, null, "Shoes_2", "Shoes_3" }, Outfit());
-		Assert.NotEqual(0, Get<ParticleSystem>(Model + "ChangeClothesParticle").playCount);
+		Assert.NotEqual(0, Play.Get<ParticleSystem>(Model + "ChangeClothesParticle").playCount);
 
 		// A blouse, then a dress, each takes the place of the one before it.
-		Tap(e, Items + "Blouses1/Blouses1_3");
+		Play.Click(e, Items + "Blouses1/Blouses1_3");
 		Assert.Equal(new[] { null, "Blouses1_3" }, Outfit().Take(2));
-		Tap(e, Items + "Dresses/Dresses_1");
+		Play.Click(e, Items + "Dresses/Dresses_1");
 		Assert.Equal(new[] { null, null, "Skirts_1", null, "Dresses_1" }, Outfit().Take(5));
 		Done(e, "Yes");
 		Assert.Equal("_#_|_#_|Skirts#Skirts_1|_#_|Dresses#Dresses_1|Shoes#Shoes_2", PlayerPrefs.GetString("actor_decor_Me"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -182,16 +164,16 @@ public class DressUpTests
 		Assert.Contains("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/ContentHolder/TextBG/TextMessage: \"No Video Available!\"", Play.Show("Canvas"));
 		Assert.Null(Outfit()[4]);
 
-		Tap(e, item + "/LockedItem");
+		Play.Click(e, item + "/LockedItem");
 		e.RunSeconds(0.5f);
 		Assert.Contains("ShowVideoReward(5)", AndroidJavaObject.Calls);
 		Assert.Equal(DressUpScenes.LockedItem, Outfit()[4]);
 		Assert.Null(Play.Find(item + "/LockedItem"));
-		Tap(e, Items + "Shirts/Shirts_0");
-		Tap(e, item);
+		Play.Click(e, Items + "Shirts/Shirts_0");
+		Play.Click(e, item);
 		Done(e, "Yes");
 		Assert.Equal("_#_|_#_|_#_|_#_|Dresses#" + DressUpScenes.LockedItem + "|_#_", PlayerPrefs.GetString("actor_decor_Me"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -201,24 +183,24 @@ public class DressUpTests
 		Chapter1(e);
 		Next(e);
 		Next(e);
-		Tap(e, "Canvas/Panel/Talk/ButtonNext");
+		Play.Click(e, "Canvas/Panel/Talk/ButtonNext");
 		Assert.True(Scenes.RunUntil(e, "DressUp", 3));
-		Tap(e, Items + "Shirts/Shirts_4");
-		Tap(e, Items + "Skirts/Skirts_0");
+		Play.Click(e, Items + "Shirts/Shirts_4");
+		Play.Click(e, Items + "Skirts/Skirts_0");
 		Done(e, "No");
 		e.RunSeconds(1.5f);
 		Assert.DoesNotContain(Play.Show("Canvas"), l => l.Contains("PopUpDialog"));
 		Assert.False(PlayerPrefs.HasKey("actor_decor_Me"));
 
-		Tap(e, Items + "Shoes/Shoes_0");
+		Play.Click(e, Items + "Shoes/Shoes_0");
 		Done(e, "Yes");
 		Assert.Equal("Shirts#Shirts_4|_#_|Skirts#Skirts_0|_#_|_#_|Shoes#Shoes_0", PlayerPrefs.GetString("actor_decor_Me"));
 		Assert.Contains("ShowInterstitial(2)", AndroidJavaObject.Calls);
-		Assert.Equal("Closed", Get<Animator>("Canvas/TransitionCover").CurrentState);
+		Assert.Equal("Closed", Play.Get<Animator>("Canvas/TransitionCover").CurrentState);
 		Assert.True(Scenes.RunUntil(e, "scene_0", 3));
 		Assert.Equal("Curly hair today, I think.", Line(e));
 		Assert.Equal(new[] { "Shirts_4", null, "Skirts_0", null, null, "Shoes_0", "Shoes_1" }, Outfit(Me + "Clothes/"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -228,20 +210,20 @@ public class DressUpTests
 		PlayerPrefs.SetString("actor_decor_Me", "_#_|_#_|_#_|_#_|Dresses#Dresses_1|Shoes#Shoes_2");
 		Assert.Equal("Late at night, Player comes home.", StartAt(out Engine e, 1, 2, 0));
 		Assert.Equal(new[] { null, null, null, null, "Dresses_1", "Shoes_2", "Shoes_3" }, Outfit(Me + "Clothes/"));
-		Assert.Equal("Me_Empty", Get<Image>(Me + "Body").sprite.name);
+		Assert.Equal("Me_Empty", Play.Get<Image>(Me + "Body").sprite.name);
 
 		Assert.Equal("Back to my shirt and shorts.", Next(e));
 		Assert.Equal(new[] { "Shirts_0", null, null, "JeansShorts_0", null, "Shoes_2", "Shoes_3" }, Outfit(Me + "Clothes/"));
 		Assert.Equal("Shirts#Shirts_0|_#_|_#_|JeansShorts#JeansShorts_0|_#_|Shoes#Shoes_2", PlayerPrefs.GetString("actor_decor_Me"));
-		NoErrors(e);
+		Play.NoErrors(e);
 
 		// The SetSkin line of scene 3, then a start before the ResetClothes line again: the saved
 		// skin's body, not the outfit's.
 		PlayerPrefs.SetString("StoryCondition", "Hugo");
 		Assert.Equal("Got it!", StartAt(out e, 2, 3, 1));
 		Assert.Equal("Late at night, Player comes home.", StartAt(out e, 1, 2, 0));
-		Assert.Equal("Me_Skin_1", Get<Image>(Me + "Body").sprite.name);
-		NoErrors(e);
+		Assert.Equal("Me_Skin_1", Play.Get<Image>(Me + "Body").sprite.name);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -255,12 +237,12 @@ public class DressUpTests
 		Engine e = Open(Play.Restart(), "DressUp");
 		Assert.Equal("Shirts#Shirts_3|Blouses1#Blouses1_0|_#_|_#_|_#_|Shoes#Shoes_0", PlayerPrefs.GetString("actor_decor_Me"));
 		Assert.Equal(new[] { null, "Blouses1_0" }, Outfit().Take(2));
-		NoErrors(e);
+		Play.NoErrors(e);
 
 		PlayerPrefs.SetString("actor_decor_Me", "Shirts#Shirts_2|_#_|_#_|_#_|_#_|_#_");
 		PlayerPrefs.Save();
 		e = Play.Restart();
 		Assert.Equal("Shirts#Shirts_2|_#_|_#_|_#_|_#_|_#_", PlayerPrefs.GetString("actor_decor_Me"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 }

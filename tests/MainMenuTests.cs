@@ -19,17 +19,6 @@ public class MainMenuTests
 	const string OfferWallApp = Menu + "PopUpCrossPromotionOfferWall/AnimationHolder/Body/ContentHolder/ContentBg/ScrollView/App";
 
 	/// <summary>
-	/// A start after the first one, with these saved strings (key, value, ...) written before it.
-	/// </summary>
-	static Engine Returning(params string[] saved)
-	{
-		Play.FirstStart();
-		for (int i = 0; i < saved.Length; i += 2) PlayerPrefs.SetString(saved[i], saved[i + 1]);
-		PlayerPrefs.Save();
-		return Play.Restart();
-	}
-
-	/// <summary>
 	/// The test data laid out like the promotion server, as a file:// address.
 	/// </summary>
 	static string PromoData()
@@ -77,7 +66,7 @@ public class MainMenuTests
 	[Fact]
 	public void TheChapterListShowsEachChapterInItsStateWithTheAdSecond()
 	{
-		Engine engine = Returning("Notify_Time_Chapter_2", "1800", "LastChapterFinished", "1");
+		Engine engine = Play.Returning(("Notify_Time_Chapter_2", "1800"), ("LastChapterFinished", "1"));
 		engine.RunSeconds(1);
 
 		Transform holder = Play.Find(Holder).transform;
@@ -104,7 +93,7 @@ public class MainMenuTests
 	[Fact]
 	public void AVideoTakesTheRewardTimeOffAndAtZeroTheChapterUnlocksInTheRunningMenu()
 	{
-		Engine engine = Returning("Notify_Time_Chapter_2", "1804");
+		Engine engine = Play.Returning(("Notify_Time_Chapter_2", "1804"));
 		Play.Click(engine, Holder + "/#2");
 		Assert.Contains("ShowVideoReward(5)", AndroidJavaObject.Calls);
 		engine.RunSeconds(1.5f);
@@ -162,7 +151,7 @@ public class MainMenuTests
 	[Fact]
 	public void OptionsSwitchTheSoundAndItsMusicSetTheNameAndOpenTheStorePages()
 	{
-		Engine engine = Returning();
+		Engine engine = Play.Returning();
 		Play.Click(engine, Menu + "MainMenu/ButtonOptions");
 		engine.RunSeconds(0.5f);
 		Play.Click(engine, Menu + "Options/ButtonSound");
@@ -204,7 +193,7 @@ public class MainMenuTests
 	[Fact]
 	public void RemoveAdsCannotBuyFromTheBillingAndAReportedPurchaseTurnsTheAdsOff()
 	{
-		Engine engine = Returning();
+		Engine engine = Play.Returning();
 		Play.Click(engine, Menu + "MainMenu/ButtonRemoveAds");
 		Assert.Equal("Can't buy at this moment!", TextAt(Message).text);
 		Assert.DoesNotContain(AndroidJavaObject.Calls, c => c.StartsWith("BuyInApp"));
@@ -239,7 +228,7 @@ public class MainMenuTests
 	[Fact]
 	public void APurchaseReportedNotBoughtShowsTheMessage()
 	{
-		Engine engine = Returning();
+		Engine engine = Play.Returning();
 		engine.SendMessageNextFrame("ZenvirixAndroidInApps", "OnInAppLoad", "1#0");
 		engine.RunFrames(1);
 		Play.Click(engine, Menu + "MainMenu/ButtonRemoveAds");
@@ -252,7 +241,7 @@ public class MainMenuTests
 	[Fact]
 	public void TheBackKeyShowsTheExitInterstitialClosesItAndThenQuits()
 	{
-		Engine engine = Returning();
+		Engine engine = Play.Returning();
 		Escape(engine);
 		Assert.Contains("ShowExitInterstitial(3)", AndroidJavaObject.Calls);
 		Assert.True(IsOpen(Menu + "PopUpInterstitial"));
@@ -294,7 +283,7 @@ public class MainMenuTests
 	[Fact]
 	public void ThePromotionServerGivesTheOfferWallAndTheExitInterstitialTheirPicturesAndLinks()
 	{
-		Engine engine = WithPromo(PromoData(), () => Returning());
+		Engine engine = WithPromo(PromoData(), () => Play.Returning());
 		// This game's own entry and the one whose icon is missing are left out.
 		Assert.Equal(new[] { "sample_puzzle", "sample_racer" }, CrossPromotion.ListGamesOfferWall.Select(a => a.appIcon.name));
 		Assert.StartsWith("sample_", Play.Find(Menu + "MainMenu/ButtonOfferWall").GetComponent<RawImage>().texture.name);
@@ -318,7 +307,7 @@ public class MainMenuTests
 	public void WithoutThePromotionsPicturesTheBundledOnesAreUsed()
 	{
 		// No server: the offer wall's button cycles its own icons.
-		Engine engine = Returning();
+		Engine engine = Play.Returning();
 		RawImage icon = Play.Find(Menu + "MainMenu/ButtonOfferWall").GetComponent<RawImage>();
 		string first = icon.texture.name;
 		engine.RunSeconds(3);
@@ -329,7 +318,7 @@ public class MainMenuTests
 		string android = Path.Combine(server, "content/CrossPromotionUnity/Android");
 		Directory.CreateDirectory(android);
 		File.Copy(Path.Combine(new Uri(PromoData()).LocalPath, "content/CrossPromotionUnity/Android/interstitial.xml"), Path.Combine(android, "interstitial.xml"));
-		engine = WithPromo(new Uri(server).AbsoluteUri, () => Returning());
+		engine = WithPromo(new Uri(server).AbsoluteUri, () => Play.Returning());
 		Escape(engine);
 		Assert.Equal("BundledExitInterstitial", ShownPicture());
 		Play.Click(engine, Picture);
@@ -340,7 +329,7 @@ public class MainMenuTests
 	[Fact]
 	public void BackFromTheStoryTheMenuShowsTheUnlockThatRanOutThereAndTheStartInterstitialAndANewLanguageRereadsTheStory()
 	{
-		Engine engine = WithPromo(PromoData(), () => Returning("Notify_Time_Chapter_2", "10"));
+		Engine engine = WithPromo(PromoData(), () => Play.Returning(("Notify_Time_Chapter_2", "10")));
 		Play.Click(engine, Holder + "/#0");
 		Assert.True(Scenes.RunUntil(engine, "scene_0"));
 		engine.RunSeconds(7);
@@ -375,7 +364,7 @@ public class MainMenuTests
 	[Fact]
 	public void GoingToTheBackgroundCoversTheAppWithTheFakeLoadingForItsTime()
 	{
-		Engine engine = Returning();
+		Engine engine = Play.Returning();
 		GameObject cover = GameObject.Find("FakeLoading").transform.Find("Cover").gameObject;
 		engine.Pause(true);
 		engine.Pause(false);

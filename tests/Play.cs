@@ -40,9 +40,33 @@ public static class Play
 		return Restart();
 	}
 
+	/// <summary>
+	/// A start after the first one, with these values written as the game saves them before it.
+	/// </summary>
+	public static Engine Returning(params (string key, object value)[] saved)
+	{
+		FirstStart();
+		foreach (var (key, value) in saved)
+		{
+			if (value is int i) PlayerPrefs.SetInt(key, i);
+			else PlayerPrefs.SetString(key, (string)value);
+		}
+		PlayerPrefs.Save();
+		return Restart();
+	}
+
 	public static GameObject Find(string path)
 	{
 		return Program.Resolve(path);
+	}
+
+	/// <summary>
+	/// A component at a path from a root object, inactive objects too.
+	/// </summary>
+	public static T Get<T>(string path) where T : Component
+	{
+		string[] parts = path.Split('/', 2);
+		return GameObject.Find(parts[0]).transform.Find(parts[1]).GetComponent<T>();
 	}
 
 	public static List<string> Show(string path)
@@ -62,5 +86,10 @@ public static class Play
 	public static string[] Errors(this Engine engine)
 	{
 		return engine.log.Where(l => l.StartsWith("Exception:")).ToArray();
+	}
+
+	public static void NoErrors(this Engine engine)
+	{
+		Assert.True(engine.Errors().Length == 0, string.Join("\n", engine.Errors()));
 	}
 }

@@ -12,23 +12,6 @@ public class StoryTests
 	const string Talk = "Canvas/Panel/Talk/", Chapters = "Canvas/MenuHolder/MainMenu/ChapterSelection/Holder/#";
 
 	/// <summary>
-	/// A first start; with saved values, they are written as the game saves them and the app
-	/// starts again on them.
-	/// </summary>
-	static Engine Start(params (string key, object value)[] saved)
-	{
-		Engine e = Play.FirstStart();
-		if (saved.Length == 0) return e;
-		foreach (var (key, value) in saved)
-		{
-			if (value is int i) PlayerPrefs.SetInt(key, i);
-			else PlayerPrefs.SetString(key, (string)value);
-		}
-		PlayerPrefs.Save();
-		return Play.Restart();
-	}
-
-	/// <summary>
 	/// Saved progress at a scene (its index in the chapter), story item and line.
 	/// </summary>
 	static (string, object)[] At(int scene, int item, int line = 0)
@@ -96,24 +79,14 @@ public class StoryTests
 		return Say(e);
 	}
 
-	/// <summary>
-	/// A component at a path from a root object, inactive objects too.
-	/// </summary>
-	static T Get<T>(string path) where T : Component
-	{
-		string[] parts = path.Split('/', 2);
-		return GameObject.Find(parts[0]).transform.Find(parts[1]).GetComponent<T>();
-	}
-
-	static string State(string path) => Get<Animator>(path).CurrentState;
-	static string Sprite(string path) => Get<Image>(path).sprite?.name;
+	static string State(string path) => Play.Get<Animator>(path).CurrentState;
+	static string Sprite(string path) => Play.Get<Image>(path).sprite?.name;
 	static bool Active(string path) => Play.Find(path) != null;
-	static void NoErrors(Engine e) => Assert.True(e.Errors().Length == 0, string.Join("\n", e.Errors()));
 
 	[Fact]
 	public void ChapterTapLoadsScene0AndShowsItsLinesOneByOneInTheChosenLanguage()
 	{
-		Engine e = Start(("choosenLanguage", "_srb"), ("myname", "Mila"));
+		Engine e = Play.Returning(("choosenLanguage", "_srb"), ("myname", "Mila"));
 		Play.Click(e, Chapters + 0);
 		e.RunSeconds(1.5f);
 		Assert.Equal("MainMenu", e.SceneName);
@@ -124,10 +97,10 @@ public class StoryTests
 		e.RunSeconds(0.9f);
 		Assert.Equal("Open", State("Canvas/TransitionCover"));
 		Assert.Equal("Classroom", Sprite("Canvas/Panel/Image"));
-		Assert.Equal("HUGO + MILA", Get<Text>("Canvas/Panel/Props/Bench/Text").text);
+		Assert.Equal("HUGO + MILA", Play.Get<Text>("Canvas/Panel/Props/Bench/Text").text);
 		Assert.Equal("Open", State(Talk + "Actor_Narator"));
 		Assert.Equal("Open", State(Talk + "Actor_Narator/HolderTexBox/PositionTexBox/TextBox"));
-		string typed = Get<Text>(Talk + "Actor_Narator/HolderTexBox/PositionTexBox/TextBox/Text").text;
+		string typed = Play.Get<Text>(Talk + "Actor_Narator/HolderTexBox/PositionTexBox/TextBox/Text").text;
 		Assert.True(typed.Length > 0 && typed.Length < 20 && "Počinje prvi dan koledža.".StartsWith(typed), typed);
 		Assert.False(Active(Talk + "ButtonNext"));
 		Play.Click(e, Talk + "ButtonEOL");
@@ -139,7 +112,7 @@ public class StoryTests
 		Assert.Equal("Closed", State(Talk + "Actor_Narator"));
 		Assert.Equal("Open", State(Talk + "Actor_Me"));
 		Assert.Equal(Talk + "Actor_Me/HolderTexBox/PositionTexBox/TextBox", Program.Path(Object.FindObjectOfType<TextBox>().gameObject));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -178,7 +151,7 @@ public class StoryTests
 		Assert.Equal("CenterToLeft", State("Canvas/Panel/Image"));
 		Assert.Equal("And I am Ana. I just won the lottery!", Next(e));
 		Assert.Equal("Ana_Elegant", Sprite(Talk + "Actor_Ana/Telo"));
-		Assert.Equal(1, Get<ParticleSystem>(Talk + "Actor_Ana/Money").playCount);
+		Assert.Equal(1, Play.Get<ParticleSystem>(Talk + "Actor_Ana/Money").playCount);
 		Next(e);
 		Next(e);
 		Assert.Equal("Great! I will text you the details.", Answer(e, 0));
@@ -186,30 +159,30 @@ public class StoryTests
 		Next(e);
 
 		Assert.Equal("Half past three.", Continue(e));
-		Assert.Equal(-105f, Get<RectTransform>(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock/mala").localEulerAngles.z);
-		Assert.Equal(-180f, Get<RectTransform>(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock/velika").localEulerAngles.z);
+		Assert.Equal(-105f, Play.Get<RectTransform>(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock/mala").localEulerAngles.z);
+		Assert.Equal(-180f, Play.Get<RectTransform>(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock/velika").localEulerAngles.z);
 		Assert.Equal("Open", State(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock"));
-		Assert.True(Get<AudioSource>("SoundManager/Clock").isPlaying);
+		Assert.True(Play.Get<AudioSource>("SoundManager/Clock").isPlaying);
 		Assert.Equal("Pool party at eight!", Next(e));
-		Assert.False(Get<AudioSource>("SoundManager/Clock").isPlaying);
+		Assert.False(Play.Get<AudioSource>("SoundManager/Clock").isPlaying);
 		Assert.Equal("Caller_Hugo", Sprite(Talk + "Actor_Narator_Phone/Phone/Message/Caller"));
 		Assert.Equal("Open", State(Talk + "Actor_Narator_Phone/Phone"));
-		Assert.True(Get<AudioSource>("SoundManager/PhoneSMS").isPlaying);
+		Assert.True(Play.Get<AudioSource>("SoundManager/PhoneSMS").isPlaying);
 		Assert.Null(Next(e));
 		Assert.Contains(Talk + "Actor_Narator_Phone/Phone/Photo: [Pool]", Play.Show("Canvas"));
 		Assert.Equal("Closed", State(Talk + "Actor_Narator_Phone/Phone"));
-		Assert.False(Get<AudioSource>("SoundManager/PhoneSMS").isPlaying);
+		Assert.False(Play.Get<AudioSource>("SoundManager/PhoneSMS").isPlaying);
 		Assert.Equal("A pool party? I need a swimsuit!", Next(e));
 		Assert.False(PlayerPrefs.HasKey("NextScene_"));
 
 		Assert.Equal("You look great, Player!", DressUpAndBack(e, "DressUpSwimsuit"));
 		Assert.Equal("Late at night, Player comes home.", Next(e));
 		Assert.Equal("Bedroom", Sprite("Canvas/Panel/Image"));
-		Assert.Equal(new Color(66 / 255f, 66 / 255f, 66 / 255f), Get<Image>("Canvas/Panel/Image").color);
+		Assert.Equal(new Color(66 / 255f, 66 / 255f, 66 / 255f), Play.Get<Image>("Canvas/Panel/Image").color);
 		Assert.Equal("Back to my shirt and shorts.", Next(e));
 		Assert.StartsWith("Shirts#Shirts_0|_#_|_#_|JeansShorts#JeansShorts_0|_#_|", PlayerPrefs.GetString("actor_decor_Me"));
-		Assert.True(Get<Image>(Talk + "Actor_Me/Clothes/Shirt").enabled);
-		Assert.Equal(Color.white, Get<Image>("Canvas/Panel/Image").color);
+		Assert.True(Play.Get<Image>(Talk + "Actor_Me/Clothes/Shirt").enabled);
+		Assert.Equal(Color.white, Play.Get<Image>("Canvas/Panel/Image").color);
 		Assert.Equal("Tomorrow I will wear something casual.", Next(e));
 		Assert.False(PlayerPrefs.HasKey("actor_decor_Me"));
 		Assert.Equal("Me_Casual", Sprite(Talk + "Actor_Me/Body"));
@@ -228,18 +201,18 @@ public class StoryTests
 		Assert.Equal("Psst! Read the note!", Next(e));
 		Assert.Equal("Single_Neutral", Sprite(Talk + "Actor_Single/emotion"));
 		Assert.False(Active(Talk + "Actor_Single/HolderTexBox/PositionTexBox/TextBox/Shadow"));
-		Assert.True(Active(Talk + "PaperFlaying") && Get<AudioSource>("SoundManager/ThrowPaper").isPlaying);
+		Assert.True(Active(Talk + "PaperFlaying") && Play.Get<AudioSource>("SoundManager/ThrowPaper").isPlaying);
 		Assert.Equal("Under the bench lies an old photo.", Next(e));
 		Assert.True(Active(Talk + "FoundPhoto"));
 		Assert.Contains("Error: Ne postoji HANDLER za funkciju : Confetti", e.log);
 		Assert.True(Active(Talk + "ButtonNext"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
 	public void AnAnswerTapPlaysItsResponseAndASecondTapDoesNothing()
 	{
-		Engine e = Start(("Notify_Time_Chapter_2", "0"));
+		Engine e = Play.Returning(("Notify_Time_Chapter_2", "0"));
 		Assert.Equal("A week later, at school.", Enter(e, 2));
 		// The question's ShowChoiceser action opens the choices at once.
 		Assert.Null(Next(e));
@@ -249,16 +222,16 @@ public class StoryTests
 		Assert.Contains("Choiceser/Answer0/Text: \"Of course!\"", shown);
 		Assert.Contains("Choiceser/Answer1/Text: \"Maybe next time.\"", shown);
 		Assert.False(Active(Talk + "Choiceser/Answer2") || Active(Talk + "Choiceser/Answer3"));
-		Assert.Equal(new Color(0.21960784f, 0.57254905f, 0.74509805f, 1), Get<Text>(Talk + "Choiceser/Answer0/Text").color);
-		Assert.Equal(new Color(0.78039217f, 0.16078432f, 0.16078432f, 1), Get<Text>(Talk + "Choiceser/Answer1/Text").color);
+		Assert.Equal(new Color(0.21960784f, 0.57254905f, 0.74509805f, 1), Play.Get<Text>(Talk + "Choiceser/Answer0/Text").color);
+		Assert.Equal(new Color(0.78039217f, 0.16078432f, 0.16078432f, 1), Play.Get<Text>(Talk + "Choiceser/Answer1/Text").color);
 
 		// A double tap: the second answer, in the same frame, is not taken.
 		Assert.True(e.Click(Play.Find(Talk + "Choiceser/Answer1")) && e.Click(Play.Find(Talk + "Choiceser/Answer0")));
 		Assert.Equal("Oh. Okay.", Say(e));
 		Assert.Equal(1, GlobalVariables.storyBook.GetCurrentAnswerIndex());
-		Assert.Equal(Color.green, Get<Image>(Talk + "Choiceser/Answer1").color);
+		Assert.Equal(Color.green, Play.Get<Image>(Talk + "Choiceser/Answer1").color);
 		Assert.Equal("Closed", State(Talk + "Choiceser"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -272,17 +245,17 @@ public class StoryTests
 			("", "You came straight here, Player!", "Did you like the party?"),
 		})
 		{
-			Engine e = Start(At(2, 0).Append(("StoryCondition", condition)).ToArray());
+			Engine e = Play.Returning(At(2, 0).Append(("StoryCondition", condition)).ToArray());
 			Assert.Equal(first, Enter(e, 0));
 			Assert.Equal(second, Next(e));
-			NoErrors(e);
+			Play.NoErrors(e);
 		}
 	}
 
 	[Fact]
 	public void SceneEndGoesToTheSceneTheAnswerNamedAndChapterEndGoesHomeToTheNextChaptersWait()
 	{
-		Engine e = Start(At(0, 2));
+		Engine e = Play.Returning(At(0, 2));
 		Assert.Equal("Where do we go after class?", Enter(e, 0));
 		Assert.Null(Next(e));
 		Assert.Equal("I need some exercise.", Answer(e, 1));
@@ -302,13 +275,13 @@ public class StoryTests
 		Assert.Equal(GlobalEnum.ChapterStatus.FreeToUnlock, GlobalVariables.storyBook.listChapter[1].state);
 		Assert.Contains(Play.Show(Chapters + 0), l => l.EndsWith("ChapterCompleted/Text: \"Completed\""));
 		Assert.Contains(Play.Show(Chapters + 2), l => System.Text.RegularExpressions.Regex.IsMatch(l, "Slider/TextTime: \"0[01]:[0-5][0-9]:[0-5][0-9]\""));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
 	public void TheStorysEndSetsItFinishedAndResetsIt()
 	{
-		Engine e = Start(("Notify_Time_Chapter_3", "0"));
+		Engine e = Play.Returning(("Notify_Time_Chapter_3", "0"));
 		Assert.Equal("The last day of the year.", Enter(e, 3));
 		Assert.Equal("What a year it was!", Next(e));
 		Play.Click(e, Talk + "ButtonNext");
@@ -316,7 +289,7 @@ public class StoryTests
 		Assert.Equal(1, PlayerPrefs.GetInt("storyWasFinished"));
 		Assert.True(new[] { "currentChapter", "currentScene", "currentStoryItem", "currentLine" }.All(k => PlayerPrefs.GetInt(k) == 0));
 		Assert.False(PlayerPrefs.HasKey("Notify_Time_Chapter_3") || PlayerPrefs.HasKey("LastChapterFinished"));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 
 	[Fact]
@@ -335,6 +308,6 @@ public class StoryTests
 		Assert.True(Scenes.RunUntil(e, "MainMenu", 3));
 		Assert.True(PlayerPrefs.GetInt("currentStoryItem") == 1 && PlayerPrefs.GetInt("currentLine") == 2);
 		Assert.Equal("Hi! I am Hugo. Nice to meet you.", Enter(e, 0));
-		NoErrors(e);
+		Play.NoErrors(e);
 	}
 }
