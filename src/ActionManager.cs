@@ -137,7 +137,8 @@ public class ActionManager : MonoBehaviour {
 				break;
             case "ResetClothes":
                 // Resets to shirt and shorts and sets skirt, dress and blouse to "_#_". The
-                // settings are saved, then reloaded by actor name before they are shown.
+                // settings are saved, then reloaded by the actor's save key (the name after
+                // "Actor_") before they are shown.
                 ActorDecorator actorDec = _actorManager.GetCurrentActor().GetComponent<ActorDecorator>();
                 actorDec.decorationSettings.shirt = "Shirts#Shirts_0";
                 actorDec.decorationSettings.skirt = "_#_";
@@ -145,7 +146,7 @@ public class ActionManager : MonoBehaviour {
                 actorDec.decorationSettings.dress = "_#_";
                 actorDec.decorationSettings.blouse = "_#_";
                 actorDec.decorationSettings.SaveDecoration();
-                actorDec.decorationSettings.LoadDecoration(_actorManager.GetCurrentActor().name);
+                actorDec.decorationSettings.LoadDecoration(_actorManager.GetCurrentActor().name.Split('_')[1]);
                 actorDec.SetDressUpDecoration();
                 break;
 			case "SetCondition":

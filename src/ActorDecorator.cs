@@ -119,6 +119,9 @@ public class ActorDecorator : MonoBehaviour
         Character.shirt.enabled = false;
         Character.skirt.enabled = false;
         Character.blouse.enabled = false;
+        Character.pants.enabled = false;
+        Character.shoeLeft.enabled = false;
+        Character.shoeRight.enabled = false;
 
         Sprite s = bodyDefault;
         switch (clothes)
@@ -177,13 +180,22 @@ public class ActorDecorator : MonoBehaviour
 
 
     /// <summary>
-    /// Each slot holds "folder#sprite", and "_" in the folder part means the slot is unused. The
-    /// order matters: a shirt, skirt or blouse turns the dress off after it was turned on.
+    /// Each slot holds "folder#sprite", and "_" in the folder part means the slot is unused. Every
+    /// layer is hidden first, so an unused slot shows nothing of an earlier outfit. The order
+    /// matters: a shirt, skirt or blouse turns the dress off after it was turned on.
     /// </summary>
     public void SetDressUpDecoration()
     {
 
         Debug.Log("SET DRESS DECORATION " + gameObject.name);
+
+        Character.dress.enabled = false;
+        Character.shirt.enabled = false;
+        Character.skirt.enabled = false;
+        Character.blouse.enabled = false;
+        Character.shoeLeft.enabled = false;
+        Character.shoeRight.enabled = false;
+        Character.pants.enabled = false;
 
         string[] values;
 

@@ -284,7 +284,10 @@ public class ActorManager : MonoBehaviour
         if (dicActors[actorName].GetComponent<ActorDecorator>() != null)
         {
             GlobalVariables.storyBook.dicActorsData[actorName].hair = typeHair;
-            GlobalVariables.SetMyHairstyle(typeHair);
+            if (actorName == "Me")
+            {
+                GlobalVariables.SetMyHairstyle(typeHair);
+            }
             dicActors[actorName].GetComponent<ActorDecorator>().ChangeHairStyle(typeHair);
             return;
         }
@@ -325,7 +328,11 @@ public class ActorManager : MonoBehaviour
         {
             Debug.LogError("Ne postoji tip frizure : " + typeHair);
         }
-		GlobalVariables.SetMyHairstyle(typeHair);
+        // Only the player's hairstyle is stored, even when no sprite was found.
+        if (actorName == "Me")
+        {
+            GlobalVariables.SetMyHairstyle(typeHair);
+        }
 	}
 	#endregion
 
@@ -414,11 +421,11 @@ public class ActorManager : MonoBehaviour
 		Transform clockImage=ciCurrActor.FindChild("HolderTexBox/Image/Shadow/Clock");
 		RectTransform kak=clockImage.FindChild("mala").GetComponent<RectTransform>();
 		// The hour hand turns 30° per hour plus the fraction from the minutes, and the minute hand
-		// 6° per minute. 3:30 gives -105° and -180°. Negative z turns clockwise, and Rotate adds
-		// to the hand's present rotation.
-		kak.Rotate(new Vector3(0,0,-30*(h+(min/60.0f))));
+		// 6° per minute. 3:30 gives -105° and -180°. Negative z turns clockwise, and each hand is
+		// set to its angle, whatever time it showed before.
+		kak.localEulerAngles=new Vector3(0,0,-30*(h+(min/60.0f)));
 		kak=clockImage.FindChild("velika").GetComponent<RectTransform>();
-		kak.Rotate(new Vector3(0,0,-6*min));
+		kak.localEulerAngles=new Vector3(0,0,-6*min);
 	}
 
     public void SetSkin(string skinIndex, string actorName)

@@ -51,7 +51,7 @@ public class CrossPromotion : MonoBehaviour
     void Awake()
     {
         // The newest instance wins, and since it survives scene loads a second copy in a later
-        // scene replaces the static reference.
+        // scene replaces the static reference; its downloads replace the static lists.
         instance = this;
         name = "CrossPromotion";
         DontDestroyOnLoad(gameObject);
@@ -143,6 +143,7 @@ public class CrossPromotion : MonoBehaviour
                 int numberOfApps = xmls.Count();
                 XmlNodeList appNodes = xml.SelectNodes("/xml/app");
 
+                ListGamesOfferWall.Clear();
                 foreach (XmlNode node in appNodes)
                 {
                     // The app's own store entry is left out of its list.
@@ -251,6 +252,7 @@ public class CrossPromotion : MonoBehaviour
                 }
                 else
                 {
+                    ListGamesInterstitial.Clear();
                     GameInterstitial appStartInterstitial = new GameInterstitial();
                     appStartInterstitial.appLink = appStartNode.SelectSingleNode("link").InnerText;
                     string putanjaStartInterstitial = "https://www.promo-content.example/content/CrossPromotionUnity/Android/interstitial/Portrait/" + appStartNode.SelectSingleNode("interstitial").InnerText + ".png";

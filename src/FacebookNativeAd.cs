@@ -116,6 +116,12 @@ public class FacebookNativeAd : MonoBehaviour {
             return;
         }
 
+        // The ad of an earlier request is released before this one takes its place.
+        if (this.nativeAd)
+        {
+            this.nativeAd.Dispose();
+        }
+
         // The local shadows the field so the callbacks below close over this request, not a later
         // one stored in the field.
         NativeAd nativeAd = new NativeAd(_placementId);

@@ -79,8 +79,14 @@ public class FacebookNativeAdScroll : MonoBehaviour {
 
         adChoices.ResetNativeAd();
 
+        // The ad of an earlier call is released before this request takes its place.
+        if (this.nativeAd)
+        {
+            this.nativeAd.Dispose();
+        }
+
         // The local shadows the field so the callbacks below keep this request even after a later
-        // call replaces the field.
+        // call replaces the field; a request that was replaced changes nothing.
         NativeAd nativeAd = new NativeAd(placementID);
         this.nativeAd = nativeAd;
 
@@ -92,7 +98,7 @@ public class FacebookNativeAdScroll : MonoBehaviour {
 
             // Coroutines cannot start on an inactive object, so a load that finishes while the
             // item is inactive leaves it as it was.
-            if (this.gameObject.activeInHierarchy)
+            if (this.nativeAd == nativeAd && this.gameObject.activeInHierarchy)
             {
                 StartCoroutine(nativeAd.LoadIconImage(nativeAd.IconImageURL));
                 StartCoroutine(nativeAd.LoadCoverImage(nativeAd.CoverImageURL));
@@ -108,7 +114,10 @@ public class FacebookNativeAdScroll : MonoBehaviour {
         // A failed load shows the promo in dual mode; otherwise every child stays hidden.
         nativeAd.NativeAdDidFailWithError = delegate (string error) {
             Debug.Log("Native ad failed to load with error: " + error);
-            ZenvirixAdLoaded();
+            if (this.nativeAd == nativeAd)
+            {
+                ZenvirixAdLoaded();
+            }
         };
 
         nativeAd.NativeAdWillLogImpression = delegate () {

@@ -79,8 +79,9 @@ public static class GlobalVariables
 			int currentScene = PlayerPrefs.GetInt("currentScene");
 			Debug.Log("SCENA IZ PREFSA " + currentScene);
 			
-			// Restores the position in the order scene, story item, answer, line. The keys are the
-			// ones SaveCurrentProgress writes.
+			// Restores the position in the order chapter, scene, story item, answer, line. The keys
+			// are the ones SaveCurrentProgress writes.
+			storyBook.SetCurrentChapter( PlayerPrefs.GetInt("currentChapter") );
 			storyBook.SetCurrentScene( currentScene );
 			
 			currentScene  = PlayerPrefs.GetInt("currentStoryItem");
@@ -219,9 +220,8 @@ public static class GlobalVariables
 					{
 						string[] torsoDecorName = torso.Split('#');
 								  
-						// The checks run in sequence on the already updated value, so their order
-						// matters. Shirts_0 stays Shirts_0. Shirts_2 becomes Shirts_5 here, then
-						// Shirts_3 at the later Shirts_5 check.
+						// Each old name is renamed once, as the list above says: Shirts_0 stays
+						// Shirts_0 and Shirts_2 becomes Shirts_5.
 						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_0" )
 						{
 							
@@ -230,14 +230,14 @@ public static class GlobalVariables
 							torsoDecorName[1] = "Shirts_0";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_1" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_1" )
 						{
 							torsoDecorName[0] = "Blouses1";
 							
 							torsoDecorName[1] = "Blouses1_4";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_2" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_2" )
 						{
 							
 							torsoDecorName[0] = "Shirts";
@@ -245,31 +245,31 @@ public static class GlobalVariables
 							torsoDecorName[1] = "Shirts_5";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_3" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_3" )
 						{
 							torsoDecorName[0] = "Shirts";
 							torsoDecorName[1] = "Shirts_2";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_4" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_4" )
 						{
 							torsoDecorName[0] = "Shirts";
 							torsoDecorName[1] = "Shirts_1";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_5" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_5" )
 						{
 							torsoDecorName[0] = "Shirts";
 							torsoDecorName[1] = "Shirts_3";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_6" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_6" )
 						{
 							torsoDecorName[0] = "Shirts";
 							torsoDecorName[1] = "Shirts_4";
 						}
 						
-						if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_7" )
+						else if ( torsoDecorName[0] == "Shirts" && torsoDecorName[1] == "Shirts_7" )
 						{
 							torsoDecorName[0] = "Blouses1";
 							torsoDecorName[1] = "Blouses1_5";

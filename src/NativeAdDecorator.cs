@@ -69,6 +69,7 @@ public class NativeAdDecorator : MonoBehaviour
         {
             started = true;
             visible = true;
+            prevBg = bg;
             // Waits half a second and then reads the background again, so a change within that
             // time is the one used.
             this.Invoke("ShowAdWithDelay", 0.5f);
@@ -79,6 +80,12 @@ public class NativeAdDecorator : MonoBehaviour
     {
         Debug.Log("SHOW NARATOR NATIVE ADD");
         bg = backgroundDecorator.backgroundImage.GetComponent<UnityEngine.UI.Image>().sprite.texture.name;
+        // A background that changed to one missing from the map in the meantime shows no ad.
+        if (!decorationMap.ContainsKey(bg))
+        {
+            HideNativeAd();
+            return;
+        }
         skin = decorationMap[bg];
         // Every other active holder is hidden first, so at most one panel shows its ad.
         for (int index = 0; index < nativeAdHolders.Length; ++index)

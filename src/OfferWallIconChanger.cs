@@ -8,7 +8,7 @@ public class OfferWallIconChanger : MonoBehaviour {
     public Texture[] listOfIcons;
     /// <summary>
     /// Shared by both loops and kept across disable and enable, so cycling resumes from the last
-    /// index.
+    /// index, wrapped to the length of the list the loop shows.
     /// </summary>
     int currentIconNumber = 0;
     void Awake()
@@ -43,7 +43,7 @@ public class OfferWallIconChanger : MonoBehaviour {
 
     IEnumerator ChangeIconOnline()
     {
-        iconHolder.texture = CrossPromotion.ListGamesOfferWall[currentIconNumber].appIcon;
+        iconHolder.texture = CrossPromotion.ListGamesOfferWall[currentIconNumber % CrossPromotion.ListGamesOfferWall.Count].appIcon;
         if (currentIconNumber < CrossPromotion.ListGamesOfferWall.Count - 1)
         {
             currentIconNumber++;
@@ -61,7 +61,7 @@ public class OfferWallIconChanger : MonoBehaviour {
     IEnumerator ChangeIconOffline()
     {
         Debug.Log("Change Icon Offline!");
-        iconHolder.texture = listOfIcons[currentIconNumber];
+        iconHolder.texture = listOfIcons[currentIconNumber % listOfIcons.Length];
         if (currentIconNumber < listOfIcons.Length - 1)
         {
             currentIconNumber++;

@@ -292,9 +292,9 @@ public class ScenaControler : MonoBehaviour {
 				SetScrollChapters();
 				break;
 
-			case "EndMenu_1":
 			case "EndMenu_2":
-				// EndMenu_3 also has a chapter button but is not refreshed here.
+			case "EndMenu_3":
+				// The end menus whose chapter button Start filled.
 				Transform chapterOpen = this.transform.FindChild("MainMenu/ButtonEmpty");
 				chapterOpen.GetComponent<ScrolItemChapter>().OnStatusChange();
 

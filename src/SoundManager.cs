@@ -352,9 +352,9 @@ public class SoundManager : MonoBehaviour
 	public static void StopOnObject(GameObject childSource)
 	{
 		
-		// Stop is skipped too while sound is off, but SoundOff disables only the background
-		// sources, so effects already playing keep going.
-		if (childSource.GetComponent<AudioSource>() != null && soundOn)
+		// Stop works whether sound is on or off, so an effect that was playing when sound was
+		// switched off can still be stopped.
+		if (childSource.GetComponent<AudioSource>() != null)
 		{
 			childSource.GetComponent<AudioSource>().Stop();
 		}

@@ -249,9 +249,9 @@ public class StoryManager : MonoBehaviour
                 storyCondition = PlayerPrefs.GetString("StoryCondition");
                 StoryItem storyItem = GlobalVariables.storyBook.GetCurrentStoryItem();
 
-                // This requires both values to be empty; the else branch below covers the
-                // remaining matching cases.
-                if (string.IsNullOrEmpty(storyItem.condition) && string.IsNullOrEmpty(storyCondition))
+                // As for the lines: with no condition on the item or none stored, the choices
+                // open; the else branch below covers a stored condition that matches.
+                if (string.IsNullOrEmpty(storyItem.condition) || string.IsNullOrEmpty(storyCondition))
                 {
                     Debug.Log("CHOICE 1");
                     // Moves the dark cover into view at the origin; ChoseAnswer moves it back out

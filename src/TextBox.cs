@@ -141,6 +141,8 @@ public class TextBox : MonoBehaviour
         isShowTextProgress = false;
         btnEndOfLine.gameObject.SetActive(false);
         btnNext.gameObject.SetActive(true);
+
+        _actorManager.AnimationNaratorSet(false);
     }
 
 	public void Next()

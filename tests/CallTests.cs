@@ -162,8 +162,12 @@ public class CallTests
 	{
 		Engine engine = Play.FirstStart();
 		Assert.True(SoundManager.soundOn);
+		SoundManager.SoundAction("Clock");
 		SoundManager.SoundSwitch();
 		Assert.False(Play.Find("Canvas").GetComponent<AudioSource>().enabled || Play.Find("Canvas/Panel").GetComponent<AudioSource>().enabled);
+		// An effect that played when sound went off still stops.
+		SoundManager.StopAllEffect();
+		Assert.False(Play.Get<AudioSource>("SoundManager/Clock").isPlaying);
 		engine = Play.Restart();
 		Assert.False(SoundManager.soundOn || Play.Find("Canvas").GetComponent<AudioSource>().enabled);
 		SoundManager.SoundSwitch();

@@ -207,14 +207,17 @@ public class DressUpTests
 	public void TheSavedOutfitShowsAfterARestartAndOnResetClothesButASavedSkinWins()
 	{
 		Play.FirstStart();
-		PlayerPrefs.SetString("actor_decor_Me", "_#_|_#_|_#_|_#_|Dresses#Dresses_1|Shoes#Shoes_2");
+		PlayerPrefs.SetString("actor_decor_Me", "_#_|Blouses#Blouses_0|Skirts#Skirts_0|_#_|_#_|Shoes#Shoes_2");
 		Assert.Equal("Late at night, Player comes home.", StartAt(out Engine e, 1, 2, 0));
-		Assert.Equal(new[] { null, null, null, null, "Dresses_1", "Shoes_2", "Shoes_3" }, Outfit(Me + "Clothes/"));
+		Assert.Equal(new[] { null, "Blouses_0", "Skirts_0", null, null, "Shoes_2", "Shoes_3" }, Outfit(Me + "Clothes/"));
 		Assert.Equal("Me_Empty", Play.Get<Image>(Me + "Body").sprite.name);
 
+		// The reset outfit takes the blouse and skirt off, and the clothes after it every layer.
 		Assert.Equal("Back to my shirt and shorts.", Next(e));
 		Assert.Equal(new[] { "Shirts_0", null, null, "JeansShorts_0", null, "Shoes_2", "Shoes_3" }, Outfit(Me + "Clothes/"));
 		Assert.Equal("Shirts#Shirts_0|_#_|_#_|JeansShorts#JeansShorts_0|_#_|Shoes#Shoes_2", PlayerPrefs.GetString("actor_decor_Me"));
+		Assert.Equal("Tomorrow I will wear something casual.", Next(e));
+		Assert.All(Outfit(Me + "Clothes/"), Assert.Null);
 		Play.NoErrors(e);
 
 		// The SetSkin line of scene 3, then a start before the ResetClothes line again: the saved
@@ -235,7 +238,7 @@ public class DressUpTests
 		PlayerPrefs.Save();
 
 		Engine e = Open(Play.Restart(), "DressUp");
-		Assert.Equal("Shirts#Shirts_3|Blouses1#Blouses1_0|_#_|_#_|_#_|Shoes#Shoes_0", PlayerPrefs.GetString("actor_decor_Me"));
+		Assert.Equal("Shirts#Shirts_5|Blouses1#Blouses1_0|_#_|_#_|_#_|Shoes#Shoes_0", PlayerPrefs.GetString("actor_decor_Me"));
 		Assert.Equal(new[] { null, "Blouses1_0" }, Outfit().Take(2));
 		Play.NoErrors(e);
 

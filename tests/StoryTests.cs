@@ -104,6 +104,7 @@ public class StoryTests
 		Assert.True(typed.Length > 0 && typed.Length < 20 && "Počinje prvi dan koledža.".StartsWith(typed), typed);
 		Assert.False(Active(Talk + "ButtonNext"));
 		Play.Click(e, Talk + "ButtonEOL");
+		Assert.Equal("Closed", State(Talk + "Actor_Narator/HolderTexBox/Image/Shadow/Mic"));
 		Assert.Equal("Počinje prvi dan koledža.", Say(e));
 		Assert.Contains("Canvas/Panel/NativeAdsHolder/NativeAd_Classroom/Ad/Title: \"Study planner\"", Play.Show("Canvas"));
 
@@ -231,6 +232,12 @@ public class StoryTests
 		Assert.Equal(1, GlobalVariables.storyBook.GetCurrentAnswerIndex());
 		Assert.Equal(Color.green, Play.Get<Image>(Talk + "Choiceser/Answer1").color);
 		Assert.Equal("Closed", State(Talk + "Choiceser"));
+
+		// Hugo's next question has his condition: with no condition stored, its choices open.
+		Assert.Equal("Will you cheer for me?", Next(e));
+		Assert.Null(Next(e));
+		Assert.Equal("Open", State(Talk + "Choiceser"));
+		Assert.Contains("Choiceser/Answer0/Text: \"Louder than anyone!\"", Play.Show(Talk + "Choiceser"));
 		Play.NoErrors(e);
 	}
 
@@ -309,5 +316,10 @@ public class StoryTests
 		Assert.True(PlayerPrefs.GetInt("currentStoryItem") == 1 && PlayerPrefs.GetInt("currentLine") == 2);
 		Assert.Equal("Hi! I am Hugo. Nice to meet you.", Enter(e, 0));
 		Play.NoErrors(e);
+
+		// A start keeps the saved chapter, and going to the background in the menu saves it again.
+		e = Play.Returning(("currentChapter", 1));
+		e.Pause(true);
+		Assert.Equal(1, PlayerPrefs.GetInt("currentChapter"));
 	}
 }

@@ -417,11 +417,6 @@ namespace UnityEngine
 			return Find(path);
 		}
 
-		public void Rotate(Vector3 eulers)
-		{
-			localEulerAngles += eulers;
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return children.ToList().GetEnumerator();
