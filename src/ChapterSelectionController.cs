@@ -37,7 +37,7 @@ public class ChapterSelectionController : MonoBehaviour
         XElement frame = xmlTiming.Element("RewardVideo");
         // Reward times come in the form "chapter#seconds|chapter#seconds". A duplicate chapter
         // name makes Add throw.
-        string[] parsedTimes = frame.Value.ToString().Split('|');
+        string[] parsedTimes = frame.Value.Split('|');
         for (int i = 0; i < parsedTimes.Length; i++)
         {
             string[] oneValue = parsedTimes[i].Split('#');
@@ -341,7 +341,7 @@ public class ChapterSelectionController : MonoBehaviour
 
             // The share of the wait already passed, e.g. 900 s left of 3600 gives 0.75. It is kept
             // at 0.05 or more so the bar never looks empty.
-            float progresssValue = 1.0f - (float)remainingTimeInSeconds / (float)data.secondsToUnlock;
+            float progresssValue = 1.0f - (float)remainingTimeInSeconds / data.secondsToUnlock;
             progresssValue = progresssValue < 0.05f ? 0.05f : progresssValue;
             button.transform.FindChild("Slider").GetComponent<Slider>().value = progresssValue;
             // Shows how much time one reward video removes. The chapter must have an entry in the

@@ -254,7 +254,7 @@ public class DressUpController : MonoBehaviour
     {
         // Finds the smallest height where ratio times height rounds to a whole number at two
         // decimals. Example: 1920x1080 gives 1.7778, and height 9 yields (16, 9).
-        float width = (float)x / (float)y;
+        float width = (float)x / y;
         for (int height = 1; ; height++)
         {
             if (Math.Round(width * height, 2) ==

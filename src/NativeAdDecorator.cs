@@ -39,7 +39,7 @@ public class NativeAdDecorator : MonoBehaviour
         int key = 0;
         foreach (XElement element in elements)
         {
-            folder = element.Value.ToString();
+            folder = element.Value;
             decorationMap.Add(folder, key);
             key++;
         }

@@ -25,14 +25,14 @@ public class Parser
 	{
 		Line l = new Line();
 		
-		l.actor = xmlLine.Attribute("actor").Value.ToString();
-		l.textLine = xmlLine.Value.ToString();
+		l.actor = xmlLine.Attribute("actor").Value;
+		l.textLine = xmlLine.Value;
 		// A missing "actor" or "emotion" attribute throws NullReferenceException.
 		l.emotion = (GlobalEnum.ActorEmotion) GlobalEnum.GetEnumType( xmlLine.Attribute("emotion").Value , typeof(GlobalEnum.ActorEmotion) );
 			
 		if ( xmlLine.Attribute("action") != null ) 
 		{
-			string actions = xmlLine.Attribute("action").Value.ToString();
+			string actions = xmlLine.Attribute("action").Value;
 				
 			// Several actions are joined with '#', and each piece becomes one ActionStory.
 			string[] a = actions.Split('#');
@@ -63,15 +63,15 @@ public class Parser
 	{
 		Answer a = new Answer();
 		
-		a.tex = xmlAnswer.Attribute("tex").Value.ToString();
+		a.tex = xmlAnswer.Attribute("tex").Value;
         // idResponse is an index into this Choices' responses. GetChoices checks its range but
         // only logs a bad value.
-        a.idResponse = int.Parse(xmlAnswer.Attribute("idResponse").Value.ToString());
-		a.textAnswer = xmlAnswer.Value.ToString();
+        a.idResponse = int.Parse(xmlAnswer.Attribute("idResponse").Value);
+		a.textAnswer = xmlAnswer.Value;
 		
         if (xmlAnswer.Attribute("action") != null)
         {
-            string actions = xmlAnswer.Attribute("action").Value.ToString();
+            string actions = xmlAnswer.Attribute("action").Value;
 
             string[] strActions = actions.Split('#');
 
@@ -92,7 +92,7 @@ public class Parser
 	static Response GetResponse(XElement xmlResponse)
 	{
 		Response r = new Response();
-		r.index = int.Parse( xmlResponse.Attribute("index").Value.ToString() );
+		r.index = int.Parse( xmlResponse.Attribute("index").Value );
 		
 
         foreach (XElement line in xmlResponse.Elements("line"))
@@ -211,7 +211,7 @@ public class Parser
 	static public void ReadXMLBook()
 	{
 		
-		TextAsset xmlFile = (TextAsset)Resources.Load ("XML/" + "StoryBook");
+		TextAsset xmlFile = (TextAsset)Resources.Load ("XML/StoryBook");
 		XElement xdoc = XElement.Parse(xmlFile.ToString());
 		
 		
@@ -219,9 +219,9 @@ public class Parser
 		{
 			StoryChapter tempChapter = new StoryChapter();
 			
-			tempChapter.name = xeChapter.Attribute("name").Value.ToString();
+			tempChapter.name = xeChapter.Attribute("name").Value;
 			
-			int time = int.Parse( xeChapter.Attribute("time").Value.ToString() );
+			int time = int.Parse( xeChapter.Attribute("time").Value );
 			tempChapter.secondsToUnlock = time;
 			
 			// This XML state is only the default. Saved "Notify_Time_Chapter_" values override it
@@ -234,9 +234,9 @@ public class Parser
 			
             foreach (XElement xeScene in xeChapter.Elements("scene"))
             {
-				string tempSceneName = xeScene.Attribute("name").Value.ToString();
+				string tempSceneName = xeScene.Attribute("name").Value;
 				
-				int numOfChacherForScene = int.Parse( xeScene.Attribute("numOfCharacter").Value.ToString() );
+				int numOfChacherForScene = int.Parse( xeScene.Attribute("numOfCharacter").Value );
 
 				
 				StoryScene tempScene = new StoryScene();
@@ -246,7 +246,7 @@ public class Parser
 				tempScene.numOfCharacter = numOfChacherForScene;
 				
 				
-				tempScene.sceneBackground = xeScene.Attribute("background").Value.ToString();
+				tempScene.sceneBackground = xeScene.Attribute("background").Value;
 				
 				// Only scene headers are read here. Story items load later per language through
 				// ReadXMLScene.
@@ -315,7 +315,7 @@ public class Parser
 		
 		foreach (XElement xeStoryItem in xdoc.Elements("storyItem"))
 		{
-			string nameStoryItem = xeStoryItem.Attribute("type").Value.ToString();
+			string nameStoryItem = xeStoryItem.Attribute("type").Value;
 			
 			GlobalEnum.StoryItemType type = (GlobalEnum.StoryItemType)GlobalEnum.GetEnumType(nameStoryItem , typeof(GlobalEnum.StoryItemType));
 			
@@ -349,7 +349,7 @@ public class Parser
 			// chek for contiton
 			if ( xeStoryItem.Attribute("condition") != null )
 			{
-				string strValue = xeStoryItem.Attribute("condition").Value.ToString();
+				string strValue = xeStoryItem.Attribute("condition").Value;
 				
 				// An empty condition attribute counts the same as having no attribute.
 				if ( strValue != null && !string.IsNullOrEmpty(strValue) )

@@ -286,7 +286,7 @@ public class ScenaControler : MonoBehaviour {
 
 	public void RefreshChapterInterface()
 	{
-		switch (Application.loadedLevelName.ToString())
+		switch (Application.loadedLevelName)
 		{
 			case "MainMenu":
 				SetScrollChapters();

@@ -44,7 +44,7 @@ public class SoundManager : MonoBehaviour
 			if(PlayerPrefs.HasKey("SoundOn"))
 			{
 				// Any saved value other than 0 means sound is on.
-				soundOn = PlayerPrefs.GetInt("SoundOn")==0 ? false : true;
+				soundOn = PlayerPrefs.GetInt("SoundOn") != 0;
 				CheckBackgroundMusic();
 			}
 			else

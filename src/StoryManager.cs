@@ -541,7 +541,7 @@ public class StoryManager : MonoBehaviour
 
 	public void BallSetActive(string active)
 	{
-		GameObject.Find ("Canvas/Panel/Talk/BasketballMoving").SetActive(active == "On" ? true : false);
+		GameObject.Find ("Canvas/Panel/Talk/BasketballMoving").SetActive(active == "On");
 	}
 
 	public void PaperAnimation()
