@@ -62,8 +62,7 @@ public class Aplikacija : MonoBehaviour
 
 
 	public void PlayVideo(){
-		// The reward amount is passed as 5.
-		ZenvirixCMS.Instance.ShowVideoReward (int.Parse("5"));
+		ZenvirixCMS.Instance.ShowVideoReward (int.Parse(ZenvirixCMS.REWARD_VIDEO));
 	}
 
 	public void SoundClick(){

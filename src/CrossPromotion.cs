@@ -1,12 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using System.Xml.Serialization;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using System.Xml.Linq;
-using System.Linq;
 
 /// <summary>
 /// Persistent object that checks connectivity and downloads cross-promotion lists; results live in
@@ -138,9 +135,6 @@ public class CrossPromotion : MonoBehaviour
                 xml.XmlResolver = null;
                 xml.LoadXml(workAsset);
 
-                var xmlNov = XElement.Parse(workAsset);
-                var xmls = xmlNov.Elements();
-                int numberOfApps = xmls.Count();
                 XmlNodeList appNodes = xml.SelectNodes("/xml/app");
 
                 ListGamesOfferWall.Clear();

@@ -222,7 +222,7 @@ public class DressUpController : MonoBehaviour
 		// The caller must be a child of the item button. The last clicked item is the one the
 		// reward callback unlocks.
 		objectToBeUnlocked = caller.transform.parent.gameObject;
-		ZenvirixCMS.Instance.ShowVideoReward(Convert.ToInt32("5"));
+		ZenvirixCMS.Instance.ShowVideoReward(Convert.ToInt32(ZenvirixCMS.REWARD_VIDEO));
     }
 
 
@@ -271,13 +271,13 @@ public class DressUpController : MonoBehaviour
     /// <param name="result">If set to <c>true</c> result.</param>
     public void SetFinishDialogResult(bool result)
     {
-        // Only confirming closes the transition cover, saves and shows interstitial 2. Declining
-        // saves nothing.
+        // Only confirming closes the transition cover, saves and shows the scene-change
+        // interstitial. Declining saves nothing.
         if (result)
         {
             GameObject.Find("Canvas/TransitionCover").GetComponent<Animator>().SetBool("IsOpen", false);
 			decorationSettings.SaveDecoration();
-			ZenvirixCMS.Instance.ShowInterstitial(2);
+			ZenvirixCMS.Instance.ShowInterstitial(ZenvirixCMS.CHANGE_SCENES_INTERSTITIAL);
         }
     }
 

@@ -107,7 +107,6 @@ public class FacebookNativeAd : MonoBehaviour {
         }
 
         Debug.Log("Unity Native LoadAd");
-        string _placementId = placementID;
 
         // Checked only after the scroll shortcut, so a scroll panel with a loaded ad still reaches
         // ShowNativeAd, which checks the flag again.
@@ -124,7 +123,7 @@ public class FacebookNativeAd : MonoBehaviour {
 
         // The local shadows the field so the callbacks below close over this request, not a later
         // one stored in the field.
-        NativeAd nativeAd = new NativeAd(_placementId);
+        NativeAd nativeAd = new NativeAd(placementID);
         this.nativeAd = nativeAd;
         // Set delegates to get notified on changes or when the user interacts with the ad. 
         nativeAd.RegisterGameObjectForImpression(this.gameObject, new Button[] {

@@ -43,10 +43,9 @@ public class FakeLoading : MonoBehaviour
     {
         if (transform.GetChild(0).GetChild(0).position.z != Camera.main.transform.position.z + 1f)
         {
-            Transform A = transform.GetChild(0).GetChild(0);
-            Vector3 v = new Vector3(0f, 0f, Camera.main.transform.position.z + 1f);
-            transform.GetChild(0).GetChild(1).position = v;
-            A.position = v;
+            Vector3 position = new Vector3(0f, 0f, Camera.main.transform.position.z + 1f);
+            transform.GetChild(0).GetChild(1).position = position;
+            transform.GetChild(0).GetChild(0).position = position;
         }
 
 

@@ -84,14 +84,11 @@ public static class GlobalVariables
 			storyBook.SetCurrentChapter( PlayerPrefs.GetInt("currentChapter") );
 			storyBook.SetCurrentScene( currentScene );
 			
-			currentScene  = PlayerPrefs.GetInt("currentStoryItem");
-			storyBook.SetCurrentStoryItem( currentScene );
+			storyBook.SetCurrentStoryItem( PlayerPrefs.GetInt("currentStoryItem") );
 			
-			currentScene  = PlayerPrefs.GetInt("currentAnswer");
-			storyBook.SetCurrentAnswerIndex( currentScene );
+			storyBook.SetCurrentAnswerIndex( PlayerPrefs.GetInt("currentAnswer") );
 			
-			currentScene  = PlayerPrefs.GetInt("currentLine");
-			storyBook.SetCurrentLine( currentScene );
+			storyBook.SetCurrentLine( PlayerPrefs.GetInt("currentLine") );
 			
 			
 			// REFACTORING - NOVA VERZIJA
@@ -100,10 +97,8 @@ public static class GlobalVariables
 				// Upisujemo da je verzija updatovana
 				PlayerPrefs.SetInt("app_ver" , APP_VERSION);
 				
-				currentScene  = PlayerPrefs.GetInt("currentChapter");
-				
 				// ako je prvo poglavlje, otkljucavamo mu sve
-				if ( currentScene == 1 && APP_VERSION == 2)
+				if ( PlayerPrefs.GetInt("currentChapter") == 1 && APP_VERSION == 2)
 				{
 					// This reads listChapter[1], so the book must have at least two chapters.
 					string notifyChapter = "Notify_Time_Chapter_" + storyBook.listChapter[1].name;
@@ -513,7 +508,7 @@ public static class GlobalVariables
 			return storyBook.GetCurrentChapter().listStoryScene.Count;
 		}
 	
-		return toScene = toScene+1;
+		return toScene + 1;
 	}
 
 

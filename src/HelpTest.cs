@@ -145,7 +145,7 @@ public class HelpTest : MonoBehaviour
     {
         // chapNum only toggles between 0 and 1, so the label only ever reads "Chapter 1" or
         // "Chapter 2".
-        chapNum = ++chapNum % 2;
+        chapNum = (chapNum + 1) % 2;
         // chapBtn is the Button on this object, taken in Awake.
         chapBtn.GetComponentInChildren<Text>().text = "Chapter " + (chapNum + 1);
     }

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 public class IntroLoading : MonoBehaviour
 {
-	public IntroLoading() {}
     /// <summary>
     /// Loads the scene named "Splash", which must be in the build settings.
     /// </summary>

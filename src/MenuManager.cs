@@ -459,7 +459,7 @@ public class MenuManager : MonoBehaviour
     public void ChangeSceneInterstitial()
     {
         if (!ZenvirixAndroidInApps.STATUS_REMOVEADS)
-            ZenvirixCMS.Instance.ShowInterstitial(2);
+            ZenvirixCMS.Instance.ShowInterstitial(ZenvirixCMS.CHANGE_SCENES_INTERSTITIAL);
     }
 
     public void GoToDressUp()

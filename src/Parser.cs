@@ -8,11 +8,6 @@ using UnityEngine;
 /// </summary>
 public class Parser
 {
-	public Parser ()
-	{
-		
-	}
-	
 	static private int storyItemNum = 0;
 	
 	
@@ -221,8 +216,7 @@ public class Parser
 			
 			tempChapter.name = xeChapter.Attribute("name").Value;
 			
-			int time = int.Parse( xeChapter.Attribute("time").Value );
-			tempChapter.secondsToUnlock = time;
+			tempChapter.secondsToUnlock = int.Parse( xeChapter.Attribute("time").Value );
 			
 			// This XML state is only the default. Saved "Notify_Time_Chapter_" values override it
 			// in SetStoryBook.
@@ -234,16 +228,11 @@ public class Parser
 			
             foreach (XElement xeScene in xeChapter.Elements("scene"))
             {
-				string tempSceneName = xeScene.Attribute("name").Value;
-				
-				int numOfChacherForScene = int.Parse( xeScene.Attribute("numOfCharacter").Value );
-
-				
 				StoryScene tempScene = new StoryScene();
 				
 				tempScene.nameChapter = tempChapter.name;
-				tempScene.nameScene = tempSceneName;
-				tempScene.numOfCharacter = numOfChacherForScene;
+				tempScene.nameScene = xeScene.Attribute("name").Value;
+				tempScene.numOfCharacter = int.Parse( xeScene.Attribute("numOfCharacter").Value );
 				
 				
 				tempScene.sceneBackground = xeScene.Attribute("background").Value;

@@ -36,8 +36,7 @@ public class PhoneDecorator : MonoBehaviour
 
     public void SetMessage(string text)
     {
-        string txt = FormatLine(text);
-        msgText.text = txt;
+        msgText.text = FormatLine(text);
         photo.SetActive(false);
         message.SetActive(true);
     }

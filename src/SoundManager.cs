@@ -155,9 +155,7 @@ public class SoundManager : MonoBehaviour
 		// with an AudioSource.
 		case"ClassroomQuiet":
 			
-			AudioClip cs = (AudioClip)Resources.Load("Audio/UcionicaTisina");
-			
-			GameObject.Find("Canvas").GetComponent<AudioSource>().clip = cs;
+			GameObject.Find("Canvas").GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("Audio/UcionicaTisina");
 			PlayOnObject(GameObject.Find("Canvas"));
 			break;
 		default:

@@ -546,14 +546,12 @@ public class StoryManager : MonoBehaviour
 
 	public void PaperAnimation()
 	{
-		GameObject pfParent = GameObject.Find ("Canvas/Panel/Talk/PaperFlaying");
-		pfParent.SetActive(true);
+		GameObject.Find ("Canvas/Panel/Talk/PaperFlaying").SetActive(true);
 	}
 
     public void PhotoAnimation()
     {
-        GameObject pfParent = GameObject.Find("Canvas/Panel/Talk/FoundPhoto");
-        pfParent.SetActive(true);
+        GameObject.Find("Canvas/Panel/Talk/FoundPhoto").SetActive(true);
     }
     #endregion
 
