@@ -15,7 +15,7 @@ public class ActorManager : MonoBehaviour
 	public Dictionary<string,GameObject> dicActors;
 	//oblece koji se menjaju
 	public List<Sprite[]> tex_Actor;//0=shirt, 1 blouse, 2 = pants, 3 = skirt, 4=dress
-	Animator anim_backgound;
+	Animator anim_background;
 	//controler
 	StoryManager _storyManager;
     NativeAdDecorator nativeAdDecorator;
@@ -23,7 +23,7 @@ public class ActorManager : MonoBehaviour
 	void Awake () 
 	{
 		_menuManager=GameObject.Find("Canvas").GetComponent<MenuManager>();
-		anim_backgound=GameObject.Find("Canvas/Panel/Image").GetComponent<Animator>();
+		anim_background=GameObject.Find("Canvas/Panel/Image").GetComponent<Animator>();
 		_storyManager=GameObject.Find("Aplikacija").GetComponent<StoryManager>();
         nativeAdDecorator = GameObject.Find("Canvas/Panel/NativeAdsHolder").GetComponent<NativeAdDecorator>();
 	}
@@ -65,7 +65,7 @@ public class ActorManager : MonoBehaviour
 		// All actors are hidden first. "Me" must be in dicActors, or applying the saved outfit
 		// throws.
 		CloseAll();
-		ChangeClothes(GlobalVariables.strMyChlothes,"Me");
+		ChangeClothes(GlobalVariables.strMyClothes,"Me");
 		ChangeHairStyle(GlobalVariables.strMyHairstyle,"Me");
     }
     
@@ -83,18 +83,18 @@ public class ActorManager : MonoBehaviour
         {
 			if(name==actor)
             {
-				bool test=_menuManager.PlayOpenSingleAnimaton(dicActors[actor].GetComponent<Animator>());
+				bool opened=_menuManager.PlayOpenSingleAnimaton(dicActors[actor].GetComponent<Animator>());
 				// If the open animation does not start, the text box is finished and forced to
 				// scale 1. Otherwise its animator is stopped 0.05 s later.
-				if(test==false)
+				if(opened==false)
                 {
                     Debug.Log("!!!!!!!!!! _storyManager._textBox.AnimScaleFinish()");
 					_storyManager._textBox.AnimScaleFinish();
                     _storyManager._textBox.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 				}else
                 {
-					// The coroutine is started by name, so the method must stay named "Test".
-					StartCoroutine("Test");
+					// Started by name, so the string must match the method's name.
+					StartCoroutine("StopTextBoxAnimation");
 				}
 			}
             else
@@ -106,7 +106,7 @@ public class ActorManager : MonoBehaviour
 		currentActor=name;
     }
 
-    IEnumerator Test()
+    IEnumerator StopTextBoxAnimation()
     {
         yield return new WaitForSeconds(0.05f);
         _menuManager.PlayStopSingleAnimaton(_storyManager._textBox.GetComponent<Animator>());
@@ -212,18 +212,18 @@ public class ActorManager : MonoBehaviour
 		switch(dicActors[name].gameObject.tag)
 		{
 			case "Center":
-			if(!anim_backgound.GetCurrentAnimatorStateInfo(0).IsName("Center")){
-			anim_backgound.SetTrigger("goCenter");
+			if(!anim_background.GetCurrentAnimatorStateInfo(0).IsName("Center")){
+			anim_background.SetTrigger("goCenter");
 			}
 			break;
 			case "Left":
-			if(!anim_backgound.GetCurrentAnimatorStateInfo(0).IsName("CenterToLeft")){
-			anim_backgound.SetTrigger("goLeftCenter");
+			if(!anim_background.GetCurrentAnimatorStateInfo(0).IsName("CenterToLeft")){
+			anim_background.SetTrigger("goLeftCenter");
 			}
 			break;
 			case "Right":
-			if(!anim_backgound.GetCurrentAnimatorStateInfo(0).IsName("CenterToRight")){
-			anim_backgound.SetTrigger("goRightCenter");
+			if(!anim_background.GetCurrentAnimatorStateInfo(0).IsName("CenterToRight")){
+			anim_background.SetTrigger("goRightCenter");
 			}
 			break;
 			default:
@@ -417,15 +417,15 @@ public class ActorManager : MonoBehaviour
 
 	public void ClockSet(int h, int min)
 	{
-		Transform ciCurrActor=GetCurrentActor().transform;
-		Transform clockImage=ciCurrActor.FindChild("HolderTexBox/Image/Shadow/Clock");
-		RectTransform kak=clockImage.FindChild("mala").GetComponent<RectTransform>();
+		Transform currActor=GetCurrentActor().transform;
+		Transform clockImage=currActor.FindChild("HolderTexBox/Image/Shadow/Clock");
+		RectTransform hand=clockImage.FindChild("mala").GetComponent<RectTransform>();
 		// The hour hand turns 30° per hour plus the fraction from the minutes, and the minute hand
 		// 6° per minute. 3:30 gives -105° and -180°. Negative z turns clockwise, and each hand is
 		// set to its angle, whatever time it showed before.
-		kak.localEulerAngles=new Vector3(0,0,-30*(h+(min/60.0f)));
-		kak=clockImage.FindChild("velika").GetComponent<RectTransform>();
-		kak.localEulerAngles=new Vector3(0,0,-6*min);
+		hand.localEulerAngles=new Vector3(0,0,-30*(h+(min/60.0f)));
+		hand=clockImage.FindChild("velika").GetComponent<RectTransform>();
+		hand.localEulerAngles=new Vector3(0,0,-6*min);
 	}
 
     public void SetSkin(string skinIndex, string actorName)

@@ -67,16 +67,16 @@ public class AnimationEventController : MonoBehaviour
 	
 	//ovde dugme da se osvezi i da se setuje sledeci box sa tekstom
 	public void ActorFinishLeftToRigh(){
-		Transform chuCurrActor=this.gameObject.transform;
-		if(chuCurrActor!=null)
+		Transform currActor=this.gameObject.transform;
+		if(currActor!=null)
 		if(this.gameObject.name!="Choiceser")
 		{
-			if(chuCurrActor.name=="Actor_Me")
+			if(currActor.name=="Actor_Me")
 			{
-				_storyManager._textBox.SetPosition(chuCurrActor);
+				_storyManager._textBox.SetPosition(currActor);
 			}
 			else{
-				Debug.Log("-+-"+chuCurrActor.name+" izlazi sa scene");
+				Debug.Log("-+-"+currActor.name+" izlazi sa scene");
 			}
 		}
 	}
@@ -84,16 +84,16 @@ public class AnimationEventController : MonoBehaviour
 	//ovde dugme da se osvezi i da se setuje sledeci box sa tekstom
 	public void ActorFinishRightToLeft(){
 		
-		Transform chuCurrActor=this.gameObject.transform;
-		if(chuCurrActor!=null)
+		Transform currActor=this.gameObject.transform;
+		if(currActor!=null)
 		if(this.gameObject.name!="Choiceser"){
 			// Right-to-left repositions the box for every actor except "Me" and the phone.
 			// Left-to-right does it only for "Me".
-			if(chuCurrActor.name!="Actor_Me"&&chuCurrActor.name!="Actor_Narator_Phone"){
-				_storyManager._textBox.SetPosition(chuCurrActor);
+			if(currActor.name!="Actor_Me"&&currActor.name!="Actor_Narator_Phone"){
+				_storyManager._textBox.SetPosition(currActor);
 			}
 			else{
-				Debug.Log("-+-"+chuCurrActor.name+" izlazi sa scene");
+				Debug.Log("-+-"+currActor.name+" izlazi sa scene");
 			}
 		}
 	}

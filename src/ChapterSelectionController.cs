@@ -203,12 +203,12 @@ public class ChapterSelectionController : MonoBehaviour
                 if (PlayerPrefs.HasKey("LastChapterFinished"))
                 {
                     Debug.Log("BLOCK!");
-                    int c = int.Parse(PlayerPrefs.GetString("LastChapterFinished"));
-                    int d = int.Parse(data.name);
+                    int lastChapterFinished = int.Parse(PlayerPrefs.GetString("LastChapterFinished"));
+                    int chapterNumber = int.Parse(data.name);
 
                     // Chapters up to the last finished one stay unlocked but can't be clicked and
                     // show as completed.
-                    if (d <= c)
+                    if (chapterNumber <= lastChapterFinished)
                     {
                         button.GetComponent<Button>().enabled = false;
                         button.transform.FindChild("ChapterCompleted").gameObject.SetActive(true);
@@ -295,12 +295,12 @@ public class ChapterSelectionController : MonoBehaviour
     bool AreAllPopUpsDisabled()
     {
         bool result = true;
-        MenuManager m_MenuManager = GameObject.Find("Canvas").GetComponent<MenuManager>();
-        for (int d = 0; d < m_MenuManager.disabledObjects.Length; d++)
+        MenuManager menuManager = GameObject.Find("Canvas").GetComponent<MenuManager>();
+        for (int d = 0; d < menuManager.disabledObjects.Length; d++)
         {
 
             // MainMenu is ignored because it is active behind the chapter list.
-            if (m_MenuManager.disabledObjects[d].activeInHierarchy && m_MenuManager.disabledObjects[d].name != "MainMenu")
+            if (menuManager.disabledObjects[d].activeInHierarchy && menuManager.disabledObjects[d].name != "MainMenu")
             {
                 result = false;
                 break;
@@ -311,9 +311,9 @@ public class ChapterSelectionController : MonoBehaviour
     }
     public void SetDurationTime(Button button, StoryChapter data, int index)
     {
-        NotificationLogic m_NotificationLogic = GameObject.Find("NotificationLogic").GetComponent<NotificationLogic>();
+        NotificationLogic notificationLogic = GameObject.Find("NotificationLogic").GetComponent<NotificationLogic>();
 
-        int remainingTimeInSeconds = m_NotificationLogic.GetChapterTimeToUnlock(data.name);
+        int remainingTimeInSeconds = notificationLogic.GetChapterTimeToUnlock(data.name);
 
 
         // A zero or negative remaining time unlocks the chapter here instead of waiting for
@@ -325,7 +325,7 @@ public class ChapterSelectionController : MonoBehaviour
             if (data.state != GlobalEnum.ChapterStatus.Unlock)
             {
                 Debug.Log("READY TO UNLOCK " + data.name);
-                GlobalVariables.storyBook.SetChaoterUnlock(data);
+                GlobalVariables.storyBook.SetChapterUnlock(data);
                 this.OnStatusChange(button, data, index);
                 bool allPopUpsDisabled = this.AreAllPopUpsDisabled();
                 if (allPopUpsDisabled)
@@ -337,16 +337,16 @@ public class ChapterSelectionController : MonoBehaviour
         }
         else
         {
-            button.transform.FindChild("Slider/TextTime").GetComponent<Text>().text = m_NotificationLogic.GetFormatedTime(remainingTimeInSeconds);
+            button.transform.FindChild("Slider/TextTime").GetComponent<Text>().text = notificationLogic.GetFormatedTime(remainingTimeInSeconds);
 
             // The share of the wait already passed, e.g. 900 s left of 3600 gives 0.75. It is kept
             // at 0.05 or more so the bar never looks empty.
-            float progresssValue = 1.0f - (float)remainingTimeInSeconds / data.secondsToUnlock;
-            progresssValue = progresssValue < 0.05f ? 0.05f : progresssValue;
-            button.transform.FindChild("Slider").GetComponent<Slider>().value = progresssValue;
+            float progressValue = 1.0f - (float)remainingTimeInSeconds / data.secondsToUnlock;
+            progressValue = progressValue < 0.05f ? 0.05f : progressValue;
+            button.transform.FindChild("Slider").GetComponent<Slider>().value = progressValue;
             // Shows how much time one reward video removes. The chapter must have an entry in the
             // monetization rules or the lookup throws.
-            button.transform.FindChild("ButtonWatchVideo/TextRewardTime").GetComponent<Text>().text = "-"+m_NotificationLogic.GetFormatedTime(this.rewardTimes[data.name]);
+            button.transform.FindChild("ButtonWatchVideo/TextRewardTime").GetComponent<Text>().text = "-"+notificationLogic.GetFormatedTime(this.rewardTimes[data.name]);
 
         }
     }
@@ -373,14 +373,14 @@ public class ChapterSelectionController : MonoBehaviour
 
     public void OnRewardAfterVideoSuccess()
     {
-        NotificationLogic m_NotificationLogic = GameObject.Find("NotificationLogic").GetComponent<NotificationLogic>();
+        NotificationLogic notificationLogic = GameObject.Find("NotificationLogic").GetComponent<NotificationLogic>();
 
-        int remainingTimeInSeconds = m_NotificationLogic.GetChapterTimeToUnlock(this.chapterForRewardVideo);
+        int remainingTimeInSeconds = notificationLogic.GetChapterTimeToUnlock(this.chapterForRewardVideo);
 
-        int x = this.rewardTimes[this.chapterForRewardVideo];
+        int rewardTime = this.rewardTimes[this.chapterForRewardVideo];
         // The result may go below zero. The next refresh then sees a zero or negative time and
         // unlocks the chapter.
-        m_NotificationLogic.SetTimeToUnlock(this.chapterForRewardVideo, remainingTimeInSeconds - x);
+        notificationLogic.SetTimeToUnlock(this.chapterForRewardVideo, remainingTimeInSeconds - rewardTime);
         Debug.Log("Time Added!");
     }
 
@@ -416,9 +416,9 @@ public class ChapterSelectionController : MonoBehaviour
 
         this.chapterScrollHolder.GetComponent<ScrollRectSnapController1>().StopLerping();
 
-        for (int i2 = 0; i2 < this.unlockParticleEmmiters.Length; i2++)
+        for (int j = 0; j < this.unlockParticleEmmiters.Length; j++)
         {
-            this.unlockParticleEmmiters[i2].gameObject.SetActive(true);
+            this.unlockParticleEmmiters[j].gameObject.SetActive(true);
         }
 
 

@@ -254,14 +254,14 @@ public class DressUpController : MonoBehaviour
     {
         // Finds the smallest height where ratio times height rounds to a whole number at two
         // decimals. Example: 1920x1080 gives 1.7778, and height 9 yields (16, 9).
-        float width = (float)x / y;
+        float ratio = (float)x / y;
         for (int height = 1; ; height++)
         {
-            if (Math.Round(width * height, 2) ==
-                Mathf.RoundToInt(width * height))
+            if (Math.Round(ratio * height, 2) ==
+                Mathf.RoundToInt(ratio * height))
             {
                 return new Vector2(
-                    (float)Math.Round(width * height, 2), height);
+                    (float)Math.Round(ratio * height, 2), height);
             }
         }
     }

@@ -41,44 +41,44 @@ public class EscapeButton : MonoBehaviour
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Debug.Log ("Radimo escape za " + stateToEscape);
 			
-			bool isPopUpOpen = false;
-			bool isInterstitOpen = false;
+			bool isInterstitialOpen = false;
+			bool isOfferWallOpen = false;
 			
-			MenuManager mm = GameObject.Find ("Canvas").GetComponent<MenuManager> ();
+			MenuManager menuManager = GameObject.Find ("Canvas").GetComponent<MenuManager> ();
 			
-			GameObject obj_help = null;
-			GameObject obj_cross = null;
+			GameObject interstitial = null;
+			GameObject offerWall = null;
 			
 			// Scans backwards for open popups. The help interstitial wins over the cross-promotion
 			// wall, and either one swallows the Escape press before any state action runs.
-			for (int i = mm.disabledObjects.Length - 1; i >= 0; i--) {
-				if (mm.disabledObjects [i].GetComponent<Menu> () != null) {
+			for (int i = menuManager.disabledObjects.Length - 1; i >= 0; i--) {
+				if (menuManager.disabledObjects [i].GetComponent<Menu> () != null) {
 					try {
-						if (mm.disabledObjects [i].GetComponent<Menu> ().IsOpen) {
-							if (mm.disabledObjects [i].name == "PopUpInterstitial") {
-								isPopUpOpen = true;
-								obj_help = mm.disabledObjects [i];
+						if (menuManager.disabledObjects [i].GetComponent<Menu> ().IsOpen) {
+							if (menuManager.disabledObjects [i].name == "PopUpInterstitial") {
+								isInterstitialOpen = true;
+								interstitial = menuManager.disabledObjects [i];
 							}
 							
-							if (mm.disabledObjects [i].name == "PopUpCrossPromotionOfferWall") {
-								isInterstitOpen = true;
-								obj_cross = mm.disabledObjects [i];
+							if (menuManager.disabledObjects [i].name == "PopUpCrossPromotionOfferWall") {
+								isOfferWallOpen = true;
+								offerWall = menuManager.disabledObjects [i];
 							}
 						}
 					
 					} catch (System.Exception) {
-						Debug.LogError (mm.disabledObjects [i].name);
+						Debug.LogError (menuManager.disabledObjects [i].name);
 					}
 				}
 			}
 			
-			if (isPopUpOpen) {
-				mm.ClosePopUpMenu (obj_help);
+			if (isInterstitialOpen) {
+				menuManager.ClosePopUpMenu (interstitial);
 				return;
 			}
 			
-			if (isInterstitOpen) {
-				mm.ClosePopUpMenu (obj_cross);
+			if (isOfferWallOpen) {
+				menuManager.ClosePopUpMenu (offerWall);
 				return;
 			}
 			

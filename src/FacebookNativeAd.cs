@@ -227,11 +227,11 @@ public class FacebookNativeAd : MonoBehaviour {
     {
         if (!ZenvirixAndroidInApps.STATUS_REMOVEADS)
         {
-            StartCoroutine(LoadadWithDelayCoroutine(delay));
+            StartCoroutine(LoadAdWithDelayCoroutine(delay));
         }
     }
 
-    IEnumerator LoadadWithDelayCoroutine(float delay)
+    IEnumerator LoadAdWithDelayCoroutine(float delay)
     {
         yield return new WaitForSeconds(delay);
 

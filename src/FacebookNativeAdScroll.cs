@@ -215,10 +215,10 @@ public class FacebookNativeAdScroll : MonoBehaviour {
 
     public void LoadAdIfVisibleWithDelay(float delay)
     {
-        StartCoroutine(LoadadWithDelayCoroutine(delay));
+        StartCoroutine(LoadAdWithDelayCoroutine(delay));
     }
 
-    IEnumerator LoadadWithDelayCoroutine(float delay)
+    IEnumerator LoadAdWithDelayCoroutine(float delay)
     {
         yield return new WaitForSeconds(delay);
 

@@ -18,7 +18,7 @@ public static class GlobalVariables
 	
 	public static string strMyName ;
 	public static string strMyLanguage ;
-	public static string strMyChlothes;
+	public static string strMyClothes;
 	public static string strMyHairstyle;
 	
 	public static StoryBook storyBook;
@@ -48,14 +48,14 @@ public static class GlobalVariables
             if ( strMyLanguage == "_hol" || strMyLanguage == "_el" || strMyLanguage == "_jp" )
             {
                 
-                SetMyLanguge("_usa");
+                SetMyLanguage("_usa");
                 
             }			
 			
 		}
 		else
 		{			
-            SetMyLanguge("_usa");				
+            SetMyLanguage("_usa");				
 		}
 				
 				
@@ -334,7 +334,7 @@ public static class GlobalVariables
 		
 		if ( PlayerPrefs.HasKey("myclothes") )
 		{
-			strMyChlothes = PlayerPrefs.GetString("myclothes");
+			strMyClothes = PlayerPrefs.GetString("myclothes");
 		}
 		else
 		{
@@ -621,7 +621,7 @@ public static class GlobalVariables
 	/// <summary>
 	/// The check is a substring test over the joined codes, not a match against whole codes.
 	/// </summary>
-	public static void SetMyLanguge(string language)
+	public static void SetMyLanguage(string language)
 	{
 		
 		string jezici = "_usa_eng_srb_ru_fr_de_es_pt_tr_br_jp_ar";
@@ -643,7 +643,7 @@ public static class GlobalVariables
 	{
 		if ( clothes != string.Empty)
 		{
-			strMyChlothes = clothes;
+			strMyClothes = clothes;
 			PlayerPrefs.SetString("myclothes" , clothes);
 			PlayerPrefs.Save();
 		}

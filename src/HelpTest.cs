@@ -63,7 +63,7 @@ public class HelpTest : MonoBehaviour
     /// <summary>
     /// Dodaje skriptu, koja se ponasa kao wrapper oko svih elemenata koji ne treba da budu "zahvatljivi" nego samo slajduju scrol bar. Da bi se ne vrsilo rotiranje modela.
     /// </summary>
-    public static void AddScirptToGuiELements(GameObject root)
+    public static void AddScriptToGuiElements(GameObject root)
     {
         // https://stackoverflow.com/questions/38037607/get-all-child-game-objects-from-a-game-object-using-a-method
         foreach (Transform child in root.transform)
@@ -77,7 +77,7 @@ public class HelpTest : MonoBehaviour
             }
             // The recursion walks the whole hierarchy under root, so nested controls are found at
             // any depth; root itself is never checked.
-            AddScirptToGuiELements(childGameObject);
+            AddScriptToGuiElements(childGameObject);
         }
     }
 

@@ -22,7 +22,7 @@ public class LanguageManager : MonoBehaviour
     /// <summary>
     /// Korejski font, koji se nalazi u Standard_Asets/Language/Korean pa je moguce i koristiti ga...
     /// </summary>
-    public static string badLanguages2 = "_ko";
+    public static string koreanLanguages = "_ko";
 
     //JEZIKA PROMENJIVE IZVLACE
 
@@ -81,7 +81,7 @@ public class LanguageManager : MonoBehaviour
         get
         {
             // FindObjectOfType returns null when no LanguageManager is in the scene, so callers
-            // such as TextSturuktua.SetFont then throw.
+            // such as TextStructure.SetFont then throw.
             if(instance == null)
             {
                 instance = FindObjectOfType(typeof(LanguageManager)) as LanguageManager;
@@ -120,7 +120,7 @@ public class LanguageManager : MonoBehaviour
 	{
 		// The choice is stored first, then texts are reloaded before the menus redraw, because the
 		// menus read the static strings.
-		GlobalVariables.SetMyLanguge(name);
+		GlobalVariables.SetMyLanguage(name);
 		chosenLanguage = name;				
 		RefreshTexts();
 
@@ -145,7 +145,7 @@ public class LanguageManager : MonoBehaviour
 		{
 			ret = fallBackFont;
 		}
-		else if(badLanguages2.Contains(chosenLanguage))
+		else if(koreanLanguages.Contains(chosenLanguage))
 		{
 			ret = koreanFont;
 		}
@@ -167,39 +167,39 @@ public class LanguageManager : MonoBehaviour
             return;
 
 		XElement doc = XElement.Parse(localizedAsset.ToString());
-		IEnumerable<XElement> rdioci = doc.Elements();
+		IEnumerable<XElement> elements = doc.Elements();
 		
 		// Fields are read by position, so the XML children must stay in exactly this order. A file
 		// with fewer than 24 children throws partway through and keeps the values already
 		// assigned.
 		try
 		{
-			soundOn			        = rdioci.ElementAt(0).Value;
-			soundOff		        = rdioci.ElementAt(1).Value;
-			languages		        = rdioci.ElementAt(2).Value;
-			rate			        = rdioci.ElementAt(3).Value;
-			setName			        = rdioci.ElementAt(4).Value;
-			removeAds		        = rdioci.ElementAt(5).Value;
-			restore			        = rdioci.ElementAt(6).Value;	
-			chooseLanguage	        = rdioci.ElementAt(7).Value;
-			insertName		        = rdioci.ElementAt(8).Value;
-			end				        = rdioci.ElementAt(9).Value;
-			moreGames		        = rdioci.ElementAt(10).Value;
-			watchVideo		        = rdioci.ElementAt(11).Value;
-			chapter			        = rdioci.ElementAt(12).Value;
-			toBeContinue	        = rdioci.ElementAt(13).Value;
-			dialogDressUpTittle	    = rdioci.ElementAt(14).Value;
-			dialogDressUpText	    = rdioci.ElementAt(15).Value;
-			dialogDressUpButtonYes	= rdioci.ElementAt(16).Value;
-			dialogDressUpButtonNo	= rdioci.ElementAt(17).Value;
+			soundOn			        = elements.ElementAt(0).Value;
+			soundOff		        = elements.ElementAt(1).Value;
+			languages		        = elements.ElementAt(2).Value;
+			rate			        = elements.ElementAt(3).Value;
+			setName			        = elements.ElementAt(4).Value;
+			removeAds		        = elements.ElementAt(5).Value;
+			restore			        = elements.ElementAt(6).Value;	
+			chooseLanguage	        = elements.ElementAt(7).Value;
+			insertName		        = elements.ElementAt(8).Value;
+			end				        = elements.ElementAt(9).Value;
+			moreGames		        = elements.ElementAt(10).Value;
+			watchVideo		        = elements.ElementAt(11).Value;
+			chapter			        = elements.ElementAt(12).Value;
+			toBeContinue	        = elements.ElementAt(13).Value;
+			dialogDressUpTittle	    = elements.ElementAt(14).Value;
+			dialogDressUpText	    = elements.ElementAt(15).Value;
+			dialogDressUpButtonYes	= elements.ElementAt(16).Value;
+			dialogDressUpButtonNo	= elements.ElementAt(17).Value;
 			// Here index 18 is the notification template and 19 and 20 are the messages, which is
 			// not the order in which the fields are declared.
-			notificationTemplate	= rdioci.ElementAt(18).Value;
-			messageNoVideo	        = rdioci.ElementAt(19).Value;
-			messageNoInApp	        = rdioci.ElementAt(20).Value;
-            noteText                = rdioci.ElementAt(21).Value;
-            testQuestionText        = rdioci.ElementAt(22).Value;
-            continueButtonText      = rdioci.ElementAt(23).Value;
+			notificationTemplate	= elements.ElementAt(18).Value;
+			messageNoVideo	        = elements.ElementAt(19).Value;
+			messageNoInApp	        = elements.ElementAt(20).Value;
+            noteText                = elements.ElementAt(21).Value;
+            testQuestionText        = elements.ElementAt(22).Value;
+            continueButtonText      = elements.ElementAt(23).Value;
 
 			// Only the first 14 texts are shaped for Arabic and Persian; the dialog, message, note
 			// and button texts stay unshaped.

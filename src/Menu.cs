@@ -3,18 +3,18 @@ using UnityEngine;
 public class Menu : MonoBehaviour
 {
 
-	Animator _animtor;
-	CanvasGroup _cancvasGroup;
+	Animator _animator;
+	CanvasGroup _canvasGroup;
 
 	public bool IsOpen {
-		get { return _animtor.GetBool ("IsOpen"); }
-		set { _animtor.SetBool ("IsOpen", value); }
+		get { return _animator.GetBool ("IsOpen"); }
+		set { _animator.SetBool ("IsOpen", value); }
 	}
 
 	public void Awake ()
 	{
-		_animtor = GetComponent<Animator> ();
-		_cancvasGroup = GetComponent<CanvasGroup> ();
+		_animator = GetComponent<Animator> ();
+		_canvasGroup = GetComponent<CanvasGroup> ();
 		
 		RectTransform rect = GetComponent<RectTransform> ();
 		// Stretches the panel to fill its parent by zeroing both offsets.
@@ -30,13 +30,13 @@ public class Menu : MonoBehaviour
 	{
 		// Input is allowed only while layer 0 is in the "Open" state, so menus that are still
 		// animating in or out or are closed cannot be clicked.
-		if (!_animtor.GetCurrentAnimatorStateInfo (0).IsName ("Open")) {
-			if (_cancvasGroup != null) {
-				_cancvasGroup.blocksRaycasts = _cancvasGroup.interactable = false;
+		if (!_animator.GetCurrentAnimatorStateInfo (0).IsName ("Open")) {
+			if (_canvasGroup != null) {
+				_canvasGroup.blocksRaycasts = _canvasGroup.interactable = false;
 			}
 		} else {
-			if (_cancvasGroup != null) {
-				_cancvasGroup.blocksRaycasts = _cancvasGroup.interactable = true;
+			if (_canvasGroup != null) {
+				_canvasGroup.blocksRaycasts = _canvasGroup.interactable = true;
 			}
 		}
 	}

@@ -86,7 +86,7 @@ public class MenuManager : MonoBehaviour
     /// Re-sets IsOpen after a delay, so the animator sees a false-then-true change and plays the
     /// open animation again.
     /// </summary>
-    IEnumerator PlayOpenCorutine(Animator animator)
+    IEnumerator PlayOpenCoroutine(Animator animator)
     {
         yield return new WaitForSeconds(GlobalVariables.timeForScrollRefresh);
         animator.SetBool("IsOpen", true);
@@ -102,8 +102,8 @@ public class MenuManager : MonoBehaviour
         if (animator.GetBool("IsOpen"))
         {
             animator.SetBool("IsOpen", false);
-            StopCoroutine("PlayOpenCorutine");
-            StartCoroutine("PlayOpenCorutine", animator);
+            StopCoroutine("PlayOpenCoroutine");
+            StartCoroutine("PlayOpenCoroutine", animator);
         }
         else
         {

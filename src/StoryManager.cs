@@ -326,12 +326,12 @@ public class StoryManager : MonoBehaviour
 		GlobalVariables.SaveCurrentProgress();
 		// Holds the scene index before the advance. If GetNextScene leaves it unchanged, the
 		// chapter has no more scenes.
-		int chapterNum = GlobalVariables.storyBook.GetCurrentNumOfScene();
+		int sceneNum = GlobalVariables.storyBook.GetCurrentNumOfScene();
 
 		StoryScene scena = GlobalVariables.storyBook.GetNextScene();
 		if (scena != null)
 		{
-			if (GlobalVariables.storyBook.GetCurrentNumOfScene() == chapterNum)
+			if (GlobalVariables.storyBook.GetCurrentNumOfScene() == sceneNum)
 			{
 				EndOfChapter();
 			}
@@ -350,10 +350,10 @@ public class StoryManager : MonoBehaviour
 		// Chapter names must parse as integers, or int.Parse throws.
 		if (PlayerPrefs.HasKey("LastChapterFinished"))
 		{
-			int num1 = int.Parse(PlayerPrefs.GetString("LastChapterFinished"));
+			int lastChapterFinished = int.Parse(PlayerPrefs.GetString("LastChapterFinished"));
 
-			int num2 = int.Parse (GlobalVariables.storyBook.GetCurrentChapter ().name);
-			if (num2 > num1) 
+			int currentChapter = int.Parse (GlobalVariables.storyBook.GetCurrentChapter ().name);
+			if (currentChapter > lastChapterFinished) 
 			{
 				PlayerPrefs.SetString ("LastChapterFinished", GlobalVariables.storyBook.GetCurrentChapter ().name);
 			}

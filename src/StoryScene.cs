@@ -106,10 +106,10 @@ public class StoryBook
 	
 	public StoryScene GetCurrentScene()
 	{
-		StoryChapter tempChpater = GetCurrentChapter();
-		if(tempChpater != null){
-			if(currentScene < tempChpater.listStoryScene.Count){
-				return tempChpater.listStoryScene[currentScene];
+		StoryChapter tempChapter = GetCurrentChapter();
+		if(tempChapter != null){
+			if(currentScene < tempChapter.listStoryScene.Count){
+				return tempChapter.listStoryScene[currentScene];
 			}else{
 				Debug.LogError("currentScene >= listStoryScene.Count");
 				return null;
@@ -248,13 +248,13 @@ public class StoryBook
 	}
 
 	//Setters
-	public void SetChaoterUnlock(StoryChapter data)
+	public void SetChapterUnlock(StoryChapter data)
 	{
 		int index = listChapter.IndexOf(data);
 		// Index 0 is never unlocked this way, and -1 for a missing chapter is skipped.
 		if(index > 0)
 		{
-			SetChaoterUnlockAtIndex(index);
+			SetChapterUnlockAtIndex(index);
 		}
 	}
 
@@ -267,7 +267,7 @@ public class StoryBook
 		}
 	}
 
-	public void SetChaoterUnlockAtIndex(int index)
+	public void SetChapterUnlockAtIndex(int index)
 	{
 		SetChapterStatus(index, GlobalEnum.ChapterStatus.Unlock);
 	}

@@ -40,7 +40,7 @@ public class CallTests
 		Kit.At(root, "Slider").Add<Slider>();
 		Kit.At(root, "Scroll").Add<ScrollRect>();
 		Kit.At(root, "Bar").Add<Scrollbar>();
-		HelpTest.AddScirptToGuiELements(root);
+		HelpTest.AddScriptToGuiElements(root);
 		Assert.Null(root.GetComponent<ScrollBarDisableRotOfModel>());
 		Assert.Equal(new[] { "Panel/Row/Ok", "Slider", "Scroll", "Bar" }, paths.Where(p => root.transform.Find(p).GetComponent<ScrollBarDisableRotOfModel>() != null));
 
