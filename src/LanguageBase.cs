@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public abstract class LanguageBase : MonoBehaviour 
 {
-	public List<TextSturuktua> listTextStructura;
+	public List<TextStructure> listTextStructura;
 	
 	/// <summary>
 	/// Subclasses must call Inicijalizacija before adding items, because SetFont reads the list
@@ -21,7 +21,7 @@ public abstract class LanguageBase : MonoBehaviour
 	{
 		if(listTextStructura == null)
 		{
-			listTextStructura = new List<TextSturuktua>();
+			listTextStructura = new List<TextStructure>();
 		}
 	}
 	
@@ -33,7 +33,7 @@ public abstract class LanguageBase : MonoBehaviour
 		{
 			SetList();
 		}
-		foreach(TextSturuktua item in listTextStructura)
+		foreach(TextStructure item in listTextStructura)
 		{
 			item.SetFont();
 		}

@@ -16,7 +16,7 @@ public class Language_EndMenu : LanguageBase
     {
         Inicijalizacija();
         Debug.Log("Awake");
-        listTextStructura.Add(new TextSturuktua(moreGames));
+        listTextStructura.Add(new TextStructure(moreGames));
     }
 
     public override void OnLanguageChange()

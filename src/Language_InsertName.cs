@@ -13,9 +13,9 @@ public class Language_InsertName : LanguageBase
 	{
 		Inicijalizacija();
 		Debug.Log("Awake");
-		// insertName must be assigned in the inspector, or TextSturuktua throws when it reads its
+		// insertName must be assigned in the inspector, or TextStructure throws when it reads its
 		// font.
-		listTextStructura.Add(new TextSturuktua(insertName));
+		listTextStructura.Add(new TextStructure(insertName));
 	}
 	
 	public override void OnLanguageChange()

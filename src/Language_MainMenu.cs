@@ -14,8 +14,8 @@ public class Language_MainMenu : LanguageBase
 		Inicijalizacija();
 		Debug.Log("Awake");
 		// Both Text fields must be assigned before the first language change.
-		listTextStructura.Add(new TextSturuktua(removeAds));
-		listTextStructura.Add(new TextSturuktua(restore));
+		listTextStructura.Add(new TextStructure(removeAds));
+		listTextStructura.Add(new TextStructure(restore));
 	}
 	
 	public override void OnLanguageChange()

@@ -15,10 +15,10 @@ public class Language_Options : LanguageBase
 	protected override void SetList()
 	{
 		Inicijalizacija();
-		listTextStructura.Add(new TextSturuktua(languages));
-		listTextStructura.Add(new TextSturuktua(rate));
-		listTextStructura.Add(new TextSturuktua(setName ));
-		listTextStructura.Add(new TextSturuktua(sound ));
+		listTextStructura.Add(new TextStructure(languages));
+		listTextStructura.Add(new TextStructure(rate));
+		listTextStructura.Add(new TextStructure(setName ));
+		listTextStructura.Add(new TextStructure(sound ));
 	}
 	
 	public override void OnLanguageChange()

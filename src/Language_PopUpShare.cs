@@ -12,7 +12,7 @@ public class Language_PopUpShare : LanguageBase
 	protected override void SetList()
 	{
 		Inicijalizacija();
-		listTextStructura.Add(new TextSturuktua(btnShare));
+		listTextStructura.Add(new TextStructure(btnShare));
 	}
 	
 	/// <summary>

@@ -13,7 +13,7 @@ public class Language_StartLanguage : LanguageBase
 	{
 		Inicijalizacija();
 		Debug.Log("Awake");
-		listTextStructura.Add(new TextSturuktua(chooseLanguage));
+		listTextStructura.Add(new TextStructure(chooseLanguage));
 	}
 	
 	public override void OnLanguageChange()

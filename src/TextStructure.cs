@@ -5,12 +5,12 @@ using UnityEngine.UI;
 /// Keeps a Text together with the font it had when this object was built, so the right font can be
 /// chosen again on every language change.
 /// </summary>
-public class TextSturuktua
+public class TextStructure
 {
 	public Text textGUI;
 	public Font fontStart;
 	
-	public TextSturuktua(Text txt)
+	public TextStructure(Text txt)
 	{
 		textGUI = txt;
 		// The starting font is stored once here, so later swaps never stack on top of a fallback
