@@ -10,19 +10,19 @@ public static class GlobalEnum
 	public static int GetEnumType(string type,Type enumType)
 	{
 		string[] names = Enum.GetNames(enumType);
-		int r = 0;
+		int position = 0;
 		foreach(string n in names)
 		{
 			if ( n == type)
 			{
-				return r;
+				return position;
 			}
-			r++;
+			position++;
 		}
 		
 		Debug.LogError("GetEnumType : _" + type + "_");
 		
-		return r;
+		return position;
 	}
 	
 	

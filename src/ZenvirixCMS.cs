@@ -215,7 +215,7 @@ public class ZenvirixCMS : MonoBehaviour
 		string[] fullMsg = fullMessage.Split ('#');
 		string message = fullMsg [0];
 		string id = fullMsg [1];
-		ChapterSelectionController cs = null;
+		ChapterSelectionController chapterSelection = null;
 		switch (id) {
 		case REWARD_VIDEO:
 			switch (message) {
@@ -237,21 +237,21 @@ public class ZenvirixCMS : MonoBehaviour
 					// two Find paths differ and must match each scene's hierarchy.
 					GameObject go = GameObject.Find ("Canvas/MenuHolder/MainMenu/ChapterSelection");
 					if (go != null) {
-						cs = GameObject.Find ("Canvas/MenuHolder/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
+						chapterSelection = GameObject.Find ("Canvas/MenuHolder/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
 					}
 
-					if (cs != null) {
-						cs.OnRewardAfterVideoFail ();
+					if (chapterSelection != null) {
+						chapterSelection.OnRewardAfterVideoFail ();
 					}
 				}
 				if (Application.loadedLevelName == "EndMenu_1") {
 					GameObject go = GameObject.Find ("Canvas/MainMenu/ChapterSelection");
 					if (go != null) {
-						cs = GameObject.Find ("Canvas/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
+						chapterSelection = GameObject.Find ("Canvas/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
 					}
 
-					if (cs != null) {
-						cs.OnRewardAfterVideoFail ();
+					if (chapterSelection != null) {
+						chapterSelection.OnRewardAfterVideoFail ();
 					}
 				}
 				break;
@@ -272,21 +272,21 @@ public class ZenvirixCMS : MonoBehaviour
 				if (Application.loadedLevelName == "MainMenu") {
 					GameObject go = GameObject.Find ("Canvas/MenuHolder/MainMenu/ChapterSelection");
 					if (go != null) {
-						cs = GameObject.Find ("Canvas/MenuHolder/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
+						chapterSelection = GameObject.Find ("Canvas/MenuHolder/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
 					}
 
-					if (cs != null) {
-						cs.OnRewardAfterVideoSuccess ();
+					if (chapterSelection != null) {
+						chapterSelection.OnRewardAfterVideoSuccess ();
 					}
 				}
 				if (Application.loadedLevelName == "EndMenu_1") {
 					GameObject go = GameObject.Find ("Canvas/MainMenu/ChapterSelection");
 					if (go != null) {
-						cs = GameObject.Find ("Canvas/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
+						chapterSelection = GameObject.Find ("Canvas/MainMenu/ChapterSelection").GetComponent<ChapterSelectionController> ();
 					}
 
-					if (cs != null) {
-						cs.OnRewardAfterVideoSuccess ();
+					if (chapterSelection != null) {
+						chapterSelection.OnRewardAfterVideoSuccess ();
 					}
 				}
 				if (Application.loadedLevelName == "DressUp") {
